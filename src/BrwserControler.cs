@@ -323,6 +323,31 @@ namespace OC {
             }
         }
 
+        private bool iemake() {
+            try {
+                ie = new InternetExplorer();
+            } catch (Exception e) {
+                ie = null;
+                msgbx.eshow("ブラウザを起動できませんでした。", "ブラウザ起動に失敗", e);
+                return false;
+            }
+            dcd = ie_DocumentComplete;
+            oqd = ie_OnQuit;
+            nwd = ie_NewWindow3;
+            bnd = ie_BeforeNavigate2;
+            pcd = ie_ProgressChange;
+            erd = ie_NavigateError;
+            ie.DocumentComplete += dcd;
+            ie.OnQuit += oqd;
+            ie.NewWindow3 += nwd;
+            ie.BeforeNavigate2 += bnd;
+            ie.ProgressChange += pcd;
+            ie.NavigateError += erd;
+            quit = false;
+            ieBounds = ib;
+            return true;
+        }
+
         private bool stop() {
             if (ie == null || ie.Visible == false || ie.Busy == false) {
                 return false;

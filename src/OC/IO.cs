@@ -214,7 +214,7 @@ namespace OC
                 {
                     return;
                 }
-                n.Items.Add(new ocItem(n, fv));
+                n.Items.Add(new ocItem(n, fv, null));
                 Count += 1;
             }
             private void setFav(ref ocNode n, ocItem o, ocFav fv)
@@ -223,7 +223,7 @@ namespace OC
                 {
                     if (o.Equals(n.Items[i]))
                     {
-                        n.Items[i] = new ocItem(n, fv);
+                        n.Items[i] = new ocItem(n, fv, null);
                         return;
                     }
                 }
@@ -1229,7 +1229,7 @@ namespace OC
                 var s = StoD(he.GetAttribute("LAST_VISIT"));
                 var fu = he.GetAttribute("FEEDURL");
                 var ic = he.GetAttribute("ICON_URI");
-                return new ocItem(n, new ocFav(he.InnerText, u, d, l, s, ic, he.OuterHtml, !string.IsNullOrEmpty(fu)));
+                return new ocItem(n, new ocFav(he.InnerText, u, d, l, s, ic, he.OuterHtml, !string.IsNullOrEmpty(fu)), null);
             }
             #endregion
             #region 出力
@@ -1492,7 +1492,7 @@ namespace OC
                 var fu = he.GetAttribute("FEEDURL");
                 var ic = he.GetAttribute("ICON_URI");
                 var i6 = he.GetAttribute("ICON");
-                var it = new ocItem(n, new ocFav(he.InnerText, u, d, l, ic, i6, string.IsNullOrEmpty(i6) ? he.OuterHtml : he.OuterHtml.Replace(i6, null), !string.IsNullOrEmpty(fu)));
+                var it = new ocItem(n, new ocFav(he.InnerText, u, d, l, ic, i6, string.IsNullOrEmpty(i6) ? he.OuterHtml : he.OuterHtml.Replace(i6, null), !string.IsNullOrEmpty(fu)), null);
                 return it;
             }
             protected override string cnvStrt(string title)
@@ -1696,7 +1696,7 @@ namespace OC
                 }
                 private ocItem setItm(ocNode n)
                 {
-                    return new ocItem(n, new ocFav(title, uri, DateTime.FromBinary(dateAdded), DateTime.FromBinary(lastModified)));
+                    return new ocItem(n, new ocFav(title, uri, DateTime.FromBinary(dateAdded), DateTime.FromBinary(lastModified), DateTime.FromBinary(lastModified)), null);
                 }
                 private ocItem setFItm(ocNode n)
                 {
@@ -1713,7 +1713,7 @@ namespace OC
                             long.TryParse(i.Get("livemark/expiration") + "000", out e);
                         }
                     }
-                    var Ii = new ocItem(n, new ocFav(title, l, DateTime.FromBinary(dateAdded), DateTime.FromBinary(lastModified),DateTime.FromBinary(e)));
+                    var Ii = new ocItem(n, new ocFav(title, l, DateTime.FromBinary(dateAdded), DateTime.FromBinary(lastModified),DateTime.FromBinary(e)), null);
                     return Ii;
                 }
             }
@@ -1836,7 +1836,7 @@ namespace OC
                 private ocItem SetFav(ocNode p)
                 {
                     var dta = StoD(date_added);
-                    var i = new ocItem(p, new ocFav(name, url, dta, dta, dta));
+                    var i = new ocItem(p, new ocFav(name, url, dta, dta, dta), null);
                     return i;
                 }
                 internal static DateTime StoD(string s)
@@ -1954,7 +1954,7 @@ namespace OC
                 {
                     return null;
                 }
-                var It = new ocItem(n, new ocFav(s, u, d, d, d));
+                var It = new ocItem(n, new ocFav(s, u, d, d, d), null);
                 return It;
             }
             #endregion

@@ -1,0 +1,76 @@
+namespace OC {
+    //お気に入りの形式(IEフォルダは0)
+    public enum bType { IE = 0, IE_htm, MF, MF_json, CH, OP, BR }
+
+    //状態(iLstのキー順)と重複確認のモード
+    public enum oStat {
+        suc, w_redrct, w_thrw, w_svr, w_ssl, w_skip, w_rmt, e_unkw, e_page, e_cnct, e_dns,
+        offline,
+        wm_url, wm_all, wm_dns, wm_nm
+    }
+
+    //結果のトップノードの種類(並び順)
+    public enum rType { CK, WR, FD, TR }
+
+    //例外の種類
+    public enum exst { match, url, domain }
+
+    //結果のトップノード
+    public interface IResTopNode {
+        rType RType { get; }
+    }
+
+    //WinInetのHTTP_STATUSとINET_E(符号付と_hexの符号なし)
+    public enum HStatCode : long {
+        HTTP_STATUS_BAD_REQUEST = 400,
+        HTTP_STATUS_DENIED = 401,
+        HTTP_STATUS_PAYMENT_REQ = 402,
+        HTTP_STATUS_FORBIDDEN = 403,
+        HTTP_STATUS_NOT_FOUND = 404,
+        HTTP_STATUS_BAD_METHOD = 405,
+        HTTP_STATUS_NONE_ACCEPTABLE = 406,
+        HTTP_STATUS_PROXY_AUTH_REQ = 407,
+        HTTP_STATUS_REQUEST_TIMEOUT = 408,
+        HTTP_STATUS_CONFLICT = 409,
+        HTTP_STATUS_GONE = 410,
+        HTTP_STATUS_LENGTH_REQUIRED = 411,
+        HTTP_STATUS_PRECOND_FAILED = 412,
+        HTTP_STATUS_REQUEST_TOO_LARGE = 413,
+        HTTP_STATUS_URI_TOO_LONG = 414,
+        HTTP_STATUS_UNSUPPORTED_MEDIA = 415,
+        HTTP_STATUS_RETRY_WITH = 449,
+        HTTP_STATUS_SERVER_ERROR = 500,
+        HTTP_STATUS_NOT_SUPPORTED = 501,
+        HTTP_STATUS_BAD_GATEWAY = 502,
+        HTTP_STATUS_SERVICE_UNAVAIL = 503,
+        HTTP_STATUS_GATEWAY_TIMEOUT = 504,
+        HTTP_STATUS_VERSION_NOT_SUP = 505,
+
+        INET_E_INVALID_URL = unchecked((int)0x800C0002), INET_E_INVALID_URL_hex = 0x800C0002,
+        INET_E_NO_SESSION = unchecked((int)0x800C0003), INET_E_NO_SESSION_hex = 0x800C0003,
+        INET_E_CANNOT_CONNECT = unchecked((int)0x800C0004), INET_E_CANNOT_CONNECT_hex = 0x800C0004,
+        INET_E_RESOURCE_NOT_FOUND = unchecked((int)0x800C0005), INET_E_RESOURCE_NOT_FOUND_hex = 0x800C0005,
+        INET_E_OBJECT_NOT_FOUND = unchecked((int)0x800C0006), INET_E_OBJECT_NOT_FOUND_hex = 0x800C0006,
+        INET_E_DATA_NOT_AVAILABLE = unchecked((int)0x800C0007), INET_E_DATA_NOT_AVAILABLE_hex = 0x800C0007,
+        INET_E_DOWNLOAD_FAILURE = unchecked((int)0x800C0008), INET_E_DOWNLOAD_FAILURE_hex = 0x800C0008,
+        INET_E_AUTHENTICATION_REQUIRED = unchecked((int)0x800C0009), INET_E_AUTHENTICATION_REQUIRED_hex = 0x800C0009,
+        INET_E_NO_VALID_MEDIA = unchecked((int)0x800C000A), INET_E_NO_VALID_MEDIA_hex = 0x800C000A,
+        INET_E_CONNECTION_TIMEOUT = unchecked((int)0x800C000B), INET_E_CONNECTION_TIMEOUT_hex = 0x800C000B,
+        INET_E_INVALID_REQUEST = unchecked((int)0x800C000C), INET_E_INVALID_REQUEST_hex = 0x800C000C,
+        INET_E_UNKNOWN_PROTOCOL = unchecked((int)0x800C000D), INET_E_UNKNOWN_PROTOCOL_hex = 0x800C000D,
+        INET_E_SECURITY_PROBLEM = unchecked((int)0x800C000E), INET_E_SECURITY_PROBLEM_hex = 0x800C000E,
+        INET_E_CANNOT_LOAD_DATA = unchecked((int)0x800C000F), INET_E_CANNOT_LOAD_DATA_hex = 0x800C000F,
+        INET_E_CANNOT_INSTANTIATE_OBJECT = unchecked((int)0x800C0010), INET_E_CANNOT_INSTANTIATE_OBJECT_hex = 0x800C0010,
+        INET_E_REDIRECT_FAILED = unchecked((int)0x800C0014), INET_E_REDIRECT_FAILED_hex = 0x800C0014,
+        INET_E_REDIRECT_TO_DIR = unchecked((int)0x800C0015), INET_E_REDIRECT_TO_DIR_hex = 0x800C0015,
+        INET_E_CANNOT_LOCK_REQUEST = unchecked((int)0x800C0016), INET_E_CANNOT_LOCK_REQUEST_hex = 0x800C0016,
+        INET_E_USE_EXTEND_BINDING = unchecked((int)0x800C0017), INET_E_USE_EXTEND_BINDING_hex = 0x800C0017,
+        INET_E_TERMINATED_BIND = unchecked((int)0x800C0018), INET_E_TERMINATED_BIND_hex = 0x800C0018,
+        INET_E_INVALID_CERTIFICATE = unchecked((int)0x800C0019), INET_E_INVALID_CERTIFICATE_hex = 0x800C0019,
+        INET_E_CODE_DOWNLOAD_DECLINED = unchecked((int)0x800C0100), INET_E_CODE_DOWNLOAD_DECLINED_hex = 0x800C0100,
+        INET_E_RESULT_DISPATCHED = unchecked((int)0x800C0200), INET_E_RESULT_DISPATCHED_hex = 0x800C0200,
+        INET_E_CANNOT_REPLACE_SFP_FILE = unchecked((int)0x800C0300), INET_E_CANNOT_REPLACE_SFP_FILE_hex = 0x800C0300,
+        INET_E_CODE_INSTALL_SUPPRESSED = unchecked((int)0x800C0400), INET_E_CODE_INSTALL_SUPPRESSED_hex = 0x800C0400,
+        INET_E_CODE_INSTALL_BLOCKED_BY_HASH_POLICY = unchecked((int)0x800C0500), INET_E_CODE_INSTALL_BLOCKED_BY_HASH_POLICY_hex = 0x800C0500
+    }
+}
