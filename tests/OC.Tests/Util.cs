@@ -37,12 +37,35 @@ namespace OC.Tests {
             }
             return true;
         }
+        //メッセージボックスに答える(usingの間)
+        internal static Box Answer(DialogResult r) { return new Box(r); }
         internal static T Get<T>(object o, string f) {
             return (T)o.GetType().GetField(f, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public).GetValue(o);
         }
         internal static object Call(object o, string m, params object[] a) {
             return o.GetType().GetMethod(m, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static).Invoke(o, a);
         }
+    }
+
+    //表示されたメッセージボックスに答え、「題|文」を記録する
+    sealed class Box : IDisposable {
+        System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 50 };
+        internal System.Collections.Generic.List<string> Said = new System.Collections.Generic.List<string>();
+        internal DialogResult R;
+        internal Box(DialogResult r) {
+            R = r;
+            t.Tick += (s, e) => {
+                foreach (Form f in Application.OpenForms) {
+                    if (f.GetType().Name != "MessageBoxForm") continue;
+                    var m = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                    Said.Add(f.Text + "|" + m.GetValue(f));
+                    f.DialogResult = R;
+                    break;
+                }
+            };
+            t.Start();
+        }
+        public void Dispose() { t.Stop(); t.Dispose(); }
     }
 
     //127.0.0.1 のページ: パスごとに状態とタイトル
