@@ -2,7 +2,8 @@
 // delegates and mshtml.IHTMLDocument2): there is no Internet Explorer on these machines. It shows no
 // window; Navigate2 fetches the page over HTTP on another thread and raises the events IE raises
 // (BeforeNavigate2, NavigateError with the HTTP status or the INET_E code, ProgressChange,
-// DocumentComplete, OnQuit). Document gives the page's title and url.
+// DocumentComplete with the URL reached after redirects, OnQuit). Document gives the page's title and url;
+// a failed page without a title gets the title of IE's error page.
 using System;
 using System.IO;
 using System.Net;
@@ -40,7 +41,7 @@ namespace SHDocVw {
             string u = (string)URL;
             int n = Interlocked.Increment(ref nv);
             Busy = true;
-            new Thread(() => Nav(u, n)) { IsBackground = true }.Start();
+            new Thread(() => { try { Nav(u, n); } catch { } }) { IsBackground = true }.Start();   //COMと同じく、ハンドラの例外はIEに返るだけ
         }
 
         void Nav(string u, int n) {
@@ -55,7 +56,10 @@ namespace SHDocVw {
                 try {
                     var rq = (HttpWebRequest)WebRequest.Create(u);
                     rq.Timeout = 10000;
-                    using (var rs = (HttpWebResponse)rq.GetResponse()) title = Title(rs);
+                    using (var rs = (HttpWebResponse)rq.GetResponse()) {
+                        title = Title(rs);
+                        if (!rs.ResponseUri.Equals(rq.RequestUri)) url = rs.ResponseUri.AbsoluteUri;   //転送先のURL
+                    }
                 } catch (WebException we) {
                     var rs = we.Response as HttpWebResponse;
                     if (rs != null) { st = (int)rs.StatusCode; title = Title(rs); }
@@ -63,14 +67,15 @@ namespace SHDocVw {
                 } catch (Exception) {
                     st = unchecked((int)0x800C0002);
                 }
+                if (st != null && title == "") title = "このページは表示できません";   //IEのエラーページ
             }
             if (n != nv) return;    //中止された
             if (st != null && NavigateError != null) {
                 object fr = null;
                 NavigateError(this, ref url, ref fr, ref st, ref cancel);
             }
-            LocationURL = u;
-            Document = new Doc(title, u);
+            LocationURL = (string)url;
+            Document = new Doc(title, (string)url);
             Busy = false;
             if (ProgressChange != null) ProgressChange(-1, 100);
             if (DocumentComplete != null) DocumentComplete(this, ref url);
