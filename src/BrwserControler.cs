@@ -244,6 +244,7 @@ namespace OC {
                 case oStat.w_rmt:
                 case oStat.w_svr:
                     RLnk.Text = "もう一度アクセスしてみてください。";
+                    RLnk.Tag = o.BUrl.AbsoluteUri;
                     break;
                 default:
                     RLnk.Text = "見つかりません。検索します。";
