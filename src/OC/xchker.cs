@@ -490,14 +490,15 @@ namespace OC
             }
             if (!b && ri!=null)
             {
-                for (int i = 0; i < Nodes.Count; i++)
+                int i = 0;
+                for (; i < Nodes.Count; i++)
                 {
                     if ((int)(((rsNode)Nodes[i]).Stat) > (int)(o.Status.ocStat))
                     {
-                        Nodes.Insert(i, new rsNode(ri,o.Status.ocStat,rsTrushHandler,IsBusy)); 
-                        return;
+                        break;
                     }
                 }
+                Nodes.Insert(i, new rsNode(ri,o.Status.ocStat,rsTrushHandler,IsBusy)); 
             }
             //空っぽノード削除
             for( int i=Nodes.Count-1;i>=0;i--)

@@ -517,7 +517,7 @@ namespace OC.Control
         }
         internal void ItemFUD(ocItem o)
         {
-            if (this.Empty) { return; }
+            if (this.Empty || o.Status == null) { return; }  //状態はナビゲート後にItemSUDで
             this.CNs.ItemUD(o);
             this.Rflesh();
         }
