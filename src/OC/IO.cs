@@ -31,7 +31,7 @@ namespace OC
                 }
                 else
                 {
-                    return pr + @"\" + pn;
+                    return pr + Path.DirectorySeparatorChar + pn;
                 }
             }
         }
@@ -401,12 +401,12 @@ namespace OC
                     {
                         if (i.cpy && i.Fav.rPas.StartsWith(d.Name))
                         {
-                            return cpy(i);
+                            if (!cpy(i)) return false;
                         }
 
                         if (i.mov && i.Fav.rPas.StartsWith(d.Name))
                         {
-                            return mv(i);
+                            if (!mv(i)) return false;
                         }
                     }
                 }
@@ -416,16 +416,16 @@ namespace OC
             {
                 foreach (var i in n.Items)
                 {
-                    if (!string.IsNullOrEmpty(d.Name) && !string.IsNullOrEmpty(i.Fav.Dir) && !string.IsNullOrEmpty(i.Fav.rPas))
+                    if (!string.IsNullOrEmpty(d.Fav.Dir) && !string.IsNullOrEmpty(i.Fav.Dir) && !string.IsNullOrEmpty(i.Fav.rPas))
                     {
-                        if (i.cpy && i.Fav.rPas.Equals(d.Name))
+                        if (i.cpy && i.Fav.rPas.Equals(d.Fav.rPas))
                         {
-                            return cpy(i);
+                            if (!cpy(i)) return false;
                         }
 
-                        if (i.mov && i.Fav.rPas.Equals(d.Name))
+                        if (i.mov && i.Fav.rPas.Equals(d.Fav.rPas))
                         {
-                            return mv(i);
+                            if (!mv(i)) return false;
                         }
                     }
                 }
@@ -710,9 +710,9 @@ namespace OC
                 }
                 return false;
             }
-            private bool cnvps(ocNode n)
+            private static bool cnvps(ocNode n)
             {
-                if (n.Par.Equals(n.ParRoot))
+                if (n.Equals(n.ParRoot))
                 {
                     return true;
                 }
@@ -720,7 +720,7 @@ namespace OC
                 n.Par = (ocNode)n.Parent;
                 foreach (var i in n.Items)
                 {
-                    i.Fav.DirUD(n.Name);
+                    if (!i.cpy && !i.mov) i.Fav.DirUD(n.Name);
                 }
                 foreach (ocNode i in n.Nodes)
                 {
@@ -923,6 +923,7 @@ namespace OC
                         return false;
                     }
                     SetDF(ps, o);
+                    o.Fav.RnSet();
                     o.clear();
                     o.Par = p;
                     return true;
@@ -992,7 +993,7 @@ namespace OC
             }
             private static bool rn(ocNode n)
             {
-                if (Path.GetFileName(n.OldPas) == n.Text)
+                if (n.add || Path.GetFileName(n.OldPas) == n.Text)
                 {
                     return true;
                 }
@@ -1000,7 +1001,7 @@ namespace OC
                 try
                 {
                     Microsoft.VisualBasic.FileIO.FileSystem.RenameDirectory(n.OldPas, n.Text);
-                    
+                    cnvps(n);
                     n.OldPas = null;
                     n.clear();
                     return true;
@@ -1026,7 +1027,7 @@ namespace OC
             }
             private static bool rn(ocItem o)
             {
-                if (o.Fav.OldName == o.Fav.Name)
+                if (o.add || o.Fav.OldName == o.Fav.Name)
                 {
                     return true;
                 }
@@ -1324,7 +1325,7 @@ namespace OC
             }
             protected virtual string cnvFile(ocFav f)
             {
-                if (string.IsNullOrEmpty(f.RAW))
+                if (string.IsNullOrEmpty(f.RAW) || f.OldName != null)
                 {
                     return adFile(f);
                 }
@@ -1516,7 +1517,7 @@ namespace OC
             }
             protected override string cnvFile(ocFav f)
             {
-                if (string.IsNullOrEmpty(f.RAW))
+                if (string.IsNullOrEmpty(f.RAW) || f.OldName != null)
                 {
                     return adFile(f);
                 }
