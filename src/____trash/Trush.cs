@@ -47,6 +47,7 @@ namespace OC {
         //一括回復
         internal void Back() {
             if (cb != null) cb(this, null);
+            Clear();
             RmvTV();
         }
         internal void Back(ocItem o) {

@@ -170,7 +170,7 @@ namespace OC.Control {
          }
          foreach (ocNode n in tr.Nodes) {          //nodes restore.
             foreach (TopNode tn in TV.Nodes) {
-               if (!tn.Equals(n.Root)) continue;      //next topnodes search.
+               if (!tn.Equals(n.ParRoot)) continue;      //next topnodes search.
                tn.TrBack(n);
                break;
             }
@@ -330,7 +330,7 @@ namespace OC.Control {
          ocNode n = (ocNode)e.Node;
 
          if (string.IsNullOrEmpty(e.Label)) return;
-         if (n.Par == null && TVname(e.Label) || n.Par != null && n.ConTainNode(e.Label)) {//node dup chk.
+         if (n.Par == null && TVname(e.Label) || n.Par != null && n.Par.ConTainNode(e.Label)) {//node dup chk.
             msgbx.wshow("すでに同じ名前がフォルダ内に存在します", "名前変更出来ません。"); return;
          }
 
@@ -396,7 +396,7 @@ namespace OC.Control {
       private static bool pastChk(ocNode n, ocNode d, bool cut) {
          string text = null;
          if (d.Equals(n)) text = "貼り付け先と元が同じ物です。";
-         else if (n.FullPath.StartsWith(d.FullPath)) text = "貼り付け先が元に含まれます。";
+         else if (n.FullPath.StartsWith(d.FullPath + "\\")) text = "貼り付け先が元に含まれます。";
          else if (cut && d.Par.Equals(n)) text = "貼り付け先と元が同じ場所です。";
          else return true;
          msgbx.wshow(text, "貼り付けできません。");
