@@ -26,7 +26,7 @@ namespace OC {
         public void Navigate(string urlString) {
             byte[] b = File.ReadAllBytes(urlString);
             Encoding e = Enc.GetCode(b) ?? Encoding.UTF8;
-            DocumentText = e.GetString(b);
+            DocumentText = e.GetString(b).TrimStart('\uFEFF');
             Document = new HtmlDocument(new HtmlParser().ParseDocument(DocumentText));
             ur = new Uri(Path.GetFullPath(urlString));
             if (tm == null) {
