@@ -69,7 +69,7 @@ namespace OC
             {
                 Par = pr;
                 ParFullPath = pr.FullPath;
-                Name = string.IsNullOrEmpty(pr.Name) ? "" : IO.Cmbine(pr.Name, dn);
+                Name = string.IsNullOrEmpty(pr.Name) ? "" : System.IO.Path.Combine(pr.Name, dn);
             }
             Crate = cr;
             ImageKey = "non";

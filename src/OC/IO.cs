@@ -31,7 +31,7 @@ namespace OC
                 }
                 else
                 {
-                    return pr + Path.DirectorySeparatorChar + pn;
+                    return pr + @"\" + pn;
                 }
             }
         }
