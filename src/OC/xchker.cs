@@ -150,6 +150,7 @@ namespace OC
             {
                 bw.ReportProgress(1, i);
             }
+            else bw.ReportProgress(1);
             foreach (rsNode rs in Nodes)
             {
                 if (rs.Stat == o.Status.ocStat)
@@ -568,25 +569,23 @@ namespace OC
         {
             if (TreeView == null) return;
             bool db = false;
-            foreach (rItem rw in Items)
+            foreach (rItem rw in Items.ToArray())
             {
                 if (rw.FPas.StartsWith(o.FullPath + "\\"))
                 {
                     Items.Remove(rw);
                     db = true;
-                    break;
                 }
             }
 
             if (!db) { return; }
             foreach (rsNode rs in Nodes)
             {
-                foreach (rItem rw in rs.Items)
+                foreach (rItem rw in rs.Items.ToArray())
                 {
                     if (rw.FPas.StartsWith(o.FullPath + "\\"))
                     {
                         rs.Items.Remove(rw);
-                        break;
                     }
                 }
             }

@@ -338,6 +338,8 @@ namespace OC.Control
         public void CStart(bool fvcn)
         {
             this.Mode(true);
+            //MonoはハンドルのないTreeViewへのInvokeを作業スレッドのまま実行する
+            if (!this.TVR.IsHandleCreated) { IntPtr h = this.TVR.Handle; }
             if (this.CNs.Selected)
             { this.LVR.Items.Clear();}
             else 
@@ -601,9 +603,9 @@ namespace OC.Control
         }
         private void Trush(ocNode o)
         {
+            this.CNs.Trush(o);  //ゴミ箱に入る前のパスで
             ((ocNode)o.Parent).Del(o);
             this.TNs.GO(o);
-            this.CNs.Trush(o);
             this.Rflesh();
             this.ResVw(true);
         }
@@ -672,7 +674,7 @@ namespace OC.Control
         private void ResDelMenu_Click(object s,EventArgs e)
         {
             this.Check_Trush(this.LVR.SelectedItems);
-            this.TVR_Ref();
+            this.Rflesh();
         }
         private event EventHandler chkTrushHndlr;
         private EventHandler CloseHndlr;
@@ -681,6 +683,7 @@ namespace OC.Control
             if (s.GetType() == typeof(rsNode)){this.Check_Trush((rsNode)s);}
             else if (s.GetType() == typeof(ListView.SelectedListViewItemCollection)) { this.Check_Trush((ListView.SelectedListViewItemCollection)s); }
             else if (s.GetType() == typeof(rItem)) { this.Check_Trush((rItem)s); }
+            this.Rflesh();
         }
         internal void Check_Trush(ListView.SelectedListViewItemCollection s)
         {
