@@ -22,9 +22,9 @@ namespace OC {
 
         //同じお気に入りか
         internal bool Mach(ocItem o) { return o.ParFullPath == Pas && o.Text == Text; }
-        //URLが変わった同じお気に入りか(表示を更新)
+        //状態(画像)が変わった同じお気に入りか(表示を更新)
         internal bool UMach(ocItem o) {
-            if (!Mach(o)) return false;
+            if (!Mach(o) || ImageKey == o.ImageKey) return false;
             ToolTipText = o.ToolTipText;
             return true;
         }
