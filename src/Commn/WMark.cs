@@ -19,7 +19,11 @@ namespace OC.Commn {
 
         void Trush(object s, EventArgs e) { if (rsTrush != null) rsTrush(s, e); }
 
-        internal void Imp(rtn t) { Imp(t, Trush); }
+        internal void Imp(rtn t) {
+            Imp(t, Trush);
+            //保存されたモードでやり直す
+            if (Nodes.Count > 0) md = ((rsNode)Nodes[0]).Stat;
+        }
 
         //開いているすべてのお気に入りをまとめる
         internal void WSync(oStat m, TreeNodeCollection tn) {
