@@ -62,7 +62,7 @@ namespace OC {
         }
 
         //お気に入りのfavicon
-        internal bool GetIUrl(ocFav f) { return GetIUrl(f, f.Url.Scheme + "://" + f.Url.Host + "/favicon.ico"); }
+        internal bool GetIUrl(ocFav f) { return GetIUrl(f, f.Url.GetLeftPart(UriPartial.Authority) + "/favicon.ico"); }
         internal bool GetIUrl(ocFav f, string iu) {
             string ct;
             byte[] b = get(iu, out ct);
