@@ -1500,6 +1500,7 @@ namespace OC
             this.FdTbx.Name = "FdTbx";
             this.FdTbx.ShortcutsEnabled = false;
             this.FdTbx.Size = new System.Drawing.Size(110, 25);
+            this.FdTbx.TextBox.MinimumSize = this.FdTbx.Size;  //Monoは幅0で並べるため
             this.FdTbx.ToolTipText = "お気に入りの検索を実行します。\r\n複数の単語を検索する場合は半角スペースで区切ります。\r\n既定でAND検索です。（区切りに \"or " +
     "\"を追加するとOR検索になります ）";
             this.FdTbx.KeyUp += new System.Windows.Forms.KeyEventHandler(this.FdTbx_KeyUp);
