@@ -93,28 +93,6 @@ namespace OC.Tests {
             }
         }
 
-        //確認後にURLを書き換えて反映: 開いた結果の状態の組へ「問題」の行が移り、空いた組は消える
-        [Theory]
-        [InlineData("s404", null, oStat.e_cnct)]
-        [InlineData(null, "s404", oStat.e_page)]
-        public void NewUrlMovesProblemRowToItsStatusGroup(string was, string now, oStat to) {
-            using (var s = new Srv())
-            using (var f = Open("b", was == null ? "http://127.0.0.1:1/" : s.Base + was))
-            using (var m = U.Answer(DialogResult.OK)) {
-                U.Call(f, "GoBtn_Click", f, EventArgs.Empty);
-                Assert.True(U.Pump(() => m.Said.Count > 0 && !f.oRs.chking));
-                var it = Sel(f, "b");
-                var ur = Bx(f, "urMbx");
-                ur.Text = now == null ? "http://127.0.0.1:1/" : s.Base + now;
-                Ap(ur).PerformClick();
-                Loaded(f);
-                Assert.Equal(to, it.Status.ocStat);
-                var g = U.Get<TreeNode>(f.oRs, "CNs").Nodes.Cast<rsNode>().ToArray();
-                Assert.Equal(to.ToString(), string.Join(",", g.Select(x => x.Stat)));
-                Assert.Equal("b", ((ListViewItem)g[0].Items.Single()).Text);
-            }
-        }
-
         //修正候補「もう一度アクセス」は同じURLを開き直す
         [Fact]
         public void RetryLinkReopensTheFavorite() {

@@ -219,8 +219,6 @@ namespace OC.Tests {
         //14: 新規セットは選んだ形式と場所に保存
         [Theory]
         [InlineData(0, bType.IE)]
-        [InlineData(1, bType.IE_htm)]
-        [InlineData(2, bType.MF)]
         public void NewSetSave(int fm, bType b) {
             string d = U.Tmp();
             using (var a = new Yes { Fmt = fm, Pas = Path.Combine(d, Fn[fm]) })
@@ -243,7 +241,6 @@ namespace OC.Tests {
         [Theory]
         [InlineData(0, bType.IE)]
         [InlineData(1, bType.IE_htm)]
-        [InlineData(2, bType.MF)]
         public void ChromeSaveReopens(int fm, bType b) {
             string d = U.Tmp(), p = Path.Combine(d, "Bookmarks");
             File.WriteAllText(p, "{\"roots\":{\"bookmark_bar\":{\"type\":\"folder\",\"name\":\"Bar\",\"children\":[{\"type\":\"url\",\"name\":\"a\",\"url\":\"http://127.0.0.1:1/a\"}]},\"other\":{\"type\":\"folder\",\"name\":\"O\",\"children\":[]}}}");

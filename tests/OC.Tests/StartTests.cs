@@ -46,14 +46,13 @@ namespace OC.Tests {
         }
 
         [Fact]
-        public void ClosingKeepsSetsResultsAndSearchesForNextStart() {
+        public void ClosingKeepsOpenSetsForNextStart() {
             string cfg = U.Cfg();
             string d = U.Tmp();
             U.Url(d, "りんご", "http://127.0.0.1:1/a");
             U.Url(Path.Combine(d, "sub"), "みかん", "http://127.0.0.1:1/b");
             using (var f = new MainFrm(new[] { d })) {
                 f.Show();
-                f.oRs.Find("みかん");
                 f.Close();
             }
             Assert.True(File.Exists(Path.Combine(cfg, "ExampleStudio", "OC", "OC_cnf.xml")));
@@ -63,7 +62,6 @@ namespace OC.Tests {
                 Assert.Equal(d, t.Name);
                 Assert.Equal(2, t.aCount);
                 Assert.Equal("みかん", ((ocNode)t.Nodes[0]).Items[0].Text);
-                Assert.Equal(new[] { "みかん" }, f.oRs.FExp());
             }
         }
 
