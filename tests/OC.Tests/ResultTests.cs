@@ -105,7 +105,7 @@ namespace OC.Tests {
         static HttpListener Png(out string b) {
             var l = new HttpListener();
             for (int i = 0; ; i++) {
-                b = "http://127.0.0.1:" + new Random().Next(20000, 60000) + "/";
+                b = "http://127.0.0.1:" + U.Port() + "/";
                 l = new HttpListener();
                 l.Prefixes.Add(b);
                 try { l.Start(); break; } catch (HttpListenerException) { if (i > 20) throw; }

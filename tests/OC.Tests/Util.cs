@@ -27,6 +27,14 @@ namespace OC.Tests {
             Directory.CreateDirectory(dir);
             File.WriteAllText(Path.Combine(dir, name + ".url"), "[InternetShortcut]\r\nURL=" + url + "\r\n");
         }
+        //空いているポート
+        internal static int Port() {
+            var t = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            t.Start();
+            int p = ((IPEndPoint)t.LocalEndpoint).Port;
+            t.Stop();
+            return p;
+        }
         //条件が整うまでメッセージを回す
         internal static bool Pump(Func<bool> ok, int ms = 15000) {
             var end = DateTime.Now.AddMilliseconds(ms);
@@ -75,7 +83,7 @@ namespace OC.Tests {
         internal Srv() {
             int p = 0;
             for (int i = 0; ; i++) {
-                p = new Random().Next(20000, 60000);
+                p = U.Port();
                 l = new HttpListener();
                 l.Prefixes.Add("http://127.0.0.1:" + p + "/");
                 l.Prefixes.Add("http://localhost:" + p + "/");
