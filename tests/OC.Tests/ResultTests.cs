@@ -102,35 +102,18 @@ namespace OC.Tests {
         }
 
         //画像を返すサーバー
-        static HttpListener Png(out string b) {
-            var l = new HttpListener();
-            for (int i = 0; ; i++) {
-                b = "http://127.0.0.1:" + U.Port() + "/";
-                l = new HttpListener();
-                l.Prefixes.Add(b);
-                try { l.Start(); break; } catch (HttpListenerException) { if (i > 20) throw; }
-            }
+        static Srv Png() {
             var ms = new MemoryStream();
             new System.Drawing.Bitmap(16, 16).Save(ms, System.Drawing.Imaging.ImageFormat.Png);
-            byte[] p = ms.ToArray();
-            new Thread(() => {
-                while (l.IsListening) {
-                    try {
-                        var c = l.GetContext();
-                        c.Response.ContentType = "image/png";
-                        c.Response.OutputStream.Write(p, 0, p.Length);
-                        c.Response.Close();
-                    } catch { }
-                }
-            }) { IsBackground = true }.Start();
-            return l;
+            return new Srv(ms.ToArray(), "image/png");
         }
 
         [Fact]
         public void FaviconCheckStoresIconsOnFavorites() {
-            string d = U.Tmp(), pb;
+            string d = U.Tmp();
             using (var s = new Srv())
-            using (var l = Png(out pb)) {
+            using (var l = Png()) {
+                string pb = l.Base;
                 File.WriteAllText(Path.Combine(d, "ic.url"), "[InternetShortcut]\r\nURL=" + s.Base + "x\r\nIconFile=" + pb + "i.png\r\n");
                 U.Url(d, "fv", pb + "p");
                 using (var f = Frm(d))

@@ -27,14 +27,6 @@ namespace OC.Tests {
             Directory.CreateDirectory(dir);
             File.WriteAllText(Path.Combine(dir, name + ".url"), "[InternetShortcut]\r\nURL=" + url + "\r\n");
         }
-        //空いているポート
-        internal static int Port() {
-            var t = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
-            t.Start();
-            int p = ((IPEndPoint)t.LocalEndpoint).Port;
-            t.Stop();
-            return p;
-        }
         //条件が整うまでメッセージを回す
         internal static bool Pump(Func<bool> ok, int ms = 15000) {
             var end = DateTime.Now.AddMilliseconds(ms);
@@ -76,42 +68,47 @@ namespace OC.Tests {
         public void Dispose() { t.Stop(); t.Dispose(); }
     }
 
-    //127.0.0.1 のページ: パスごとに状態とタイトル
+    //127.0.0.1 のページ: パスごとに状態とタイトル(fixを渡せばどのパスもその中身)
     sealed class Srv : IDisposable {
-        HttpListener l = new HttpListener();
+        System.Net.Sockets.TcpListener l = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+        byte[] fix;
+        string ct;
         internal string Base { get; private set; }
-        internal Srv() {
-            int p = 0;
-            for (int i = 0; ; i++) {
-                p = U.Port();
-                l = new HttpListener();
-                l.Prefixes.Add("http://127.0.0.1:" + p + "/");
-                l.Prefixes.Add("http://localhost:" + p + "/");
-                try { l.Start(); break; } catch (HttpListenerException) { if (i > 20) throw; }
-            }
-            Base = "http://127.0.0.1:" + p + "/";
+        internal Srv(byte[] f = null, string t = null) {
+            fix = f;
+            ct = t;
+            l.Start();
+            Base = "http://127.0.0.1:" + ((IPEndPoint)l.LocalEndpoint).Port + "/";
             new Thread(Loop) { IsBackground = true }.Start();
         }
         void Loop() {
-            while (l.IsListening) {
-                HttpListenerContext c;
-                try { c = l.GetContext(); } catch { return; }
-                try { Answer(c); } catch { }
+            while (true) {
+                System.Net.Sockets.TcpClient c;
+                try { c = l.AcceptTcpClient(); } catch { return; }
+                new Thread(() => { try { Answer(c); } catch { } finally { c.Close(); } }) { IsBackground = true }.Start();
             }
         }
-        void Answer(HttpListenerContext c) {
-            string p = c.Request.Url.AbsolutePath.Trim('/');
-            var rs = c.Response;
+        void Answer(System.Net.Sockets.TcpClient c) {
+            var st = c.GetStream();
+            var r = new StreamReader(st, Encoding.ASCII);
+            string[] q = r.ReadLine().Split(' ');
+            while (!string.IsNullOrEmpty(r.ReadLine())) { }
+            string p = q[1].Split('?')[0].Trim('/');
             int code = 200;
-            if (p.StartsWith("s")) int.TryParse(p.Substring(1).Split('/')[0], out code);
-            if (p.StartsWith("r")) { rs.StatusCode = 302; rs.RedirectLocation = Base.Replace("127.0.0.1", "localhost") + "x"; rs.Close(); return; }
-            rs.StatusCode = code;
-            byte[] b = Encoding.UTF8.GetBytes("<html><head><title>Page " + p + "</title></head><body>" + p + "</body></html>");
-            rs.ContentType = "text/html; charset=utf-8";
-            rs.ContentLength64 = b.Length;
-            if (c.Request.HttpMethod != "HEAD") rs.OutputStream.Write(b, 0, b.Length);
-            rs.Close();
+            string h = "";
+            byte[] b = fix;
+            if (b == null) {
+                if (p.StartsWith("s")) int.TryParse(p.Substring(1).Split('/')[0], out code);
+                if (p.StartsWith("r")) { code = 302; h = "Location: " + Base.Replace("127.0.0.1", "localhost") + "x\r\n"; }
+                b = Encoding.UTF8.GetBytes("<html><head><title>Page " + p + "</title></head><body>" + p + "</body></html>");
+            }
+            h = "HTTP/1.1 " + code + " " + System.Web.HttpWorkerRequest.GetStatusDescription(code) + "\r\nContent-Type: " + (ct ?? "text/html; charset=utf-8")
+                + "\r\nContent-Length: " + b.Length + "\r\nConnection: close\r\n" + h + "\r\n";
+            byte[] hb = Encoding.ASCII.GetBytes(h);
+            st.Write(hb, 0, hb.Length);
+            if (q[0] != "HEAD") st.Write(b, 0, b.Length);
+            st.Flush();
         }
-        public void Dispose() { try { l.Stop(); l.Close(); } catch { } }
+        public void Dispose() { l.Stop(); }
     }
 }
