@@ -313,6 +313,7 @@ namespace OC.Control {
       private void LV_AfterLabelEdit(object s, LabelEditEventArgs e) {  //edit item name.
          e.CancelEdit = true;
          if (!IO.FNChk(e.Label)) return;                    //name invaild chk.
+         if (string.IsNullOrEmpty(e.Label)) return;
          ocItem o = (ocItem)LV.Items[e.Item];
          ocNode n = (ocNode)TV.SelectedNode;
 
