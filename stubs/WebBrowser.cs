@@ -66,7 +66,6 @@ namespace OC {
     public class HtmlElementCollection : IEnumerable {
         List<HtmlElement> l = new List<HtmlElement>();
         internal HtmlElementCollection(IEnumerable<IElement> c) { foreach (var i in c) l.Add(HtmlElement.Of(i)); }
-        public int Count { get { return l.Count; } }
         public HtmlElement this[int index] { get { return l[index]; } }
         public IEnumerator GetEnumerator() { return l.GetEnumerator(); }
     }
