@@ -81,6 +81,8 @@ namespace OC.Tests {
                     Assert.Equal(2, b.Said.Count);
                 }
                 Assert.True(f.oEdt.Empty);
+                Assert.Empty(U.Get<ToolStripDropDownButton>(f, "ClsBtn").DropDownItems);
+                Assert.DoesNotContain(U.Get<ToolStripDropDownButton>(f, "SVBtn").DropDownItems.Cast<ToolStripItem>(), x => x.Text.EndsWith(Path.GetFileName(d)));
             }
         }
 

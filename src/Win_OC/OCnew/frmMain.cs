@@ -614,6 +614,7 @@ namespace OC
             cnf.init();
             Tdg.init();
             Sdg.init();
+            foreach (TopNode t in oEdt.Nodes) { this.SVMenuClr(t); this.ClsMenuClr(t); }
             this.load();
             this.TrMMake();
 
