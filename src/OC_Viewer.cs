@@ -181,7 +181,7 @@ namespace OC
             {
                 n.MdfClear();
             }
-            Mdf = false;
+            clear();
             OldPas = "";
         }
 
@@ -418,6 +418,7 @@ ToolTipText = "作成日時：" + (Crate.Year != 1 ? Crate.ToString("yyyy/MM/dd 
             }
             foreach (ocNode nds in n.Nodes)
             {
+                nds.ParFullPath = n.FullPath;
                 pfpReplace(nds);
             }
         }

@@ -1302,6 +1302,7 @@ namespace OC
             
             protected virtual string cnvStrt(TopNode n)
             {
+                if (n.head == null) { return cnvStrt(n.Text); }   //新規のセットを保存した後
                 return "<!DOCTYPE NETSCAPE-Bookmark-file-1>\r\n<!-- This is an automatically generated file.\r\nIt will be read and overwritten.\r\nDo Not Edit! -->\r\n" + n.head;
             }
             protected virtual string cnvStrt(string title)

@@ -216,9 +216,10 @@ namespace OC.Tests {
             }
         }
 
-        //14: 新規セットは選んだ形式と場所に保存
+        //14: 新規セットは選んだ形式と場所に保存し、その後はそのセットとして上書き保存
         [Theory]
         [InlineData(0, bType.IE)]
+        [InlineData(1, bType.IE_htm)]
         public void NewSetSave(int fm, bType b) {
             string d = U.Tmp();
             using (var a = new Yes { Fmt = fm, Pas = Path.Combine(d, Fn[fm]) })
@@ -231,6 +232,10 @@ namespace OC.Tests {
                 f.oEdt.SVStart(t.Text);
                 Assert.StartsWith("SV|新規：新規のお気に入りセット", a.Said.Single());
                 Assert.True(t.BookMark == b && t.Text == Fn[fm] && !t.Mdf);
+                TV(f).SelectedNode = t;
+                Ed(f, "OIAdFMenu_Click"); LEnd(f, "z2");
+                f.oEdt.SVStart(t.Text);
+                Assert.Single(a.Said);
                 string w = Dump(t);
                 f.oEdt.Close(t.Text);
                 Assert.Equal(w, Dump(Open(f, a.Pas)));
@@ -328,6 +333,11 @@ namespace OC.Tests {
                 Assert.Equal(w, Dump(t));
                 using (var a = U.Answer(DialogResult.OK)) f.oEdt.SVStart(t.Text);
                 Assert.Equal(k, Disk(r));
+                //親の名前を変えた後に削除したフォルダも、変えた名前の下に戻る
+                TRn(f, Nd(f, "fav\\s"), "s2");
+                Menu(f, Nd(f, "fav\\s2\\u"), "ONDelMenu");
+                tr.Back((ocNode)tr.Nodes[0]);
+                Assert.Equal("{g=http://127.0.0.1:1/g}", Dump(Nd(f, "fav\\s2\\u")));
             }
         }
 
