@@ -1344,7 +1344,7 @@ namespace OC
                 sb = sbrep(sb, Ad, "ADD_DATE=\"" + DtoS(f.Crate));
                 sb = sbrep(sb, Lv, "LAST_VISIT=\"" + DtoS(f.Laccs));
                 sb = sbrep(sb, Lm, "LAST_MODIFIED=\"" + DtoS(f.Modif));
-                if (string.IsNullOrEmpty(f.IcnUrl))
+                if (!string.IsNullOrEmpty(f.IcnUrl))
                 {
                     sb = sbrep(sb, Ic, "ICON_URI=\"" + f.IcnUrl);
                 }
@@ -1365,7 +1365,7 @@ namespace OC
             {
                 if (string.IsNullOrEmpty(o))
                 {
-                    return sb.Replace(">", n + "\" >", 0, 1);
+                    return sb.Replace(">", " " + n + "\">", sb.ToString().IndexOf('>'), 1);
                 }
                 return sb.Replace(o, n);
             }
@@ -1535,11 +1535,11 @@ namespace OC
                 sb = sb.Replace(Hr, "HREF=\"" + f.Url.AbsoluteUri);
                 sb = sbrep(sb, Ad, "ADD_DATE=\"" + DtoS(f.Crate));
                 sb = sbrep(sb, Lm, "LAST_MODIFIED=\"" + DtoS(f.Modif));
-                if (string.IsNullOrEmpty(f.IcnUrl))
+                if (!string.IsNullOrEmpty(f.IcnUrl))
                 {
                     sb = sbrep(sb, Ic, "ICON_URI=\"" + f.IcnUrl);
                 }
-                if (string.IsNullOrEmpty(f.Icn64))
+                if (!string.IsNullOrEmpty(f.Icn64))
                 {
                     sb = sbrep(sb, I6, "ICON=\"" + f.Icn64);
                 }

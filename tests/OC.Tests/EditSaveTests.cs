@@ -190,6 +190,24 @@ namespace OC.Tests {
             }
         }
 
+        //10,14: Firefox htmlの保存は、ファイルにあったiconも取得したiconも残す
+        [Fact]
+        public void FirefoxSaveKeepsIcons() {
+            string d = U.Tmp(), p = Path.Combine(d, "i.html"), i6 = "data:image/png;base64,iVBORw0KGgo=";
+            File.WriteAllText(p, Htm.Replace("\">a<", "\" ICON_URI=\"http://127.0.0.1:1/a.ico\" ICON=\"" + i6 + "\">a<"));
+            using (var f = Frm(p)) {
+                Assert.True(U.Pump(() => f.oEdt.Nodes.Count > 0));
+                var c = It(f, "i.html\\s", "c");
+                c.Fav.UDI("http://127.0.0.1:1/c.ico", i6);        //状態確認が取得したicon
+                c.ud = true;
+                f.oEdt.SVStart("i.html");
+                f.oEdt.Close("i.html");
+                var t = Open(f, p);
+                foreach (var x in new[] { t.FindItm("a"), ((ocNode)t.Nodes[0]).FindItm("c") })
+                    Assert.Equal("http://127.0.0.1:1/" + x.Text + ".ico|" + i6, x.Fav.IcnUrl + "|" + x.Fav.Icn64);
+            }
+        }
+
         //14: IEエクスポート/Firefox htmlは名前変更・新規フォルダを書き直し、開き直すと同じ木
         [Theory]
         [InlineData("x.htm")]

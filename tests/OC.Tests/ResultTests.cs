@@ -134,6 +134,25 @@ namespace OC.Tests {
             }
         }
 
+        //状態の無いお気に入りは、ページをMSHTMLの代わりで読んでiconのリンクを取得し、状態はそのまま
+        [Fact]
+        public void FaviconCheckReadsThePagesIconLink() {
+            string d = U.Tmp();
+            using (var l = Png())
+            using (var s = new Srv(System.Text.Encoding.UTF8.GetBytes("<html><head><link rel=\"icon\" href=\"" + l.Base + "i.ico\"></head><body>p</body></html>"))) {
+                U.Url(d, "lk", s.Base + "p");
+                using (var f = Frm(d))
+                using (var b = U.Answer(DialogResult.Yes)) {
+                    Go(f, b, "RFMenu");
+                    Assert.Contains("faviconを1件取得しました。", b.Said.Last());
+                    ocItem o = It(f, "lk");
+                    Assert.True(o.Status.ocStat == oStat.suc && o.Status.StCode == 200, o.Status.Msg);
+                    Assert.Equal(l.Base + "i.ico", o.Fav.IcnUrl);
+                    Assert.StartsWith("data:image/png;base64,", o.Fav.Icn64);
+                }
+            }
+        }
+
         [Fact]
         public void DuplicatesByUrlDomainNameAndAll() {
             string d = U.Tmp();

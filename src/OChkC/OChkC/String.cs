@@ -27,12 +27,19 @@ namespace OC {
       heLnkT = Type.GetTypeFromCLSID(new Guid("3050F277-98B5-11CF-BB82-00AA00BDCE0B"));
       hclctnT = Type.GetTypeFromCLSID(new Guid("3050F21F-98B5-11CF-BB82-00AA00BDCE0B"));
 
-      doc = hdType.InvokeMember(null, System.Reflection.BindingFlags.CreateInstance, null, null, null);
+      try {
+        doc = hdType.InvokeMember(null, System.Reflection.BindingFlags.CreateInstance, null, null, null);
+      } catch {   //COMのMSHTMLが作れない環境(Mono)では stubs/MSHTML.cs の代わりの型
+        hdType = hdType2 = typeof(mshtml.HTMLDocument);
+        heMetaT = heLnkT = typeof(mshtml.HTMLElement);
+        hclctnT = typeof(mshtml.HTMLElementCollection);
+        doc = new mshtml.HTMLDocument();
+      }
       hdType.InvokeMember("designMode", System.Reflection.BindingFlags.SetProperty, null, doc, new Object[] { "on" });
     }
 
     ~hdocs() {
-      if (doc == null) { return; }
+      if (doc == null || !System.Runtime.InteropServices.Marshal.IsComObject(doc)) { return; }
       System.Runtime.InteropServices.Marshal.ReleaseComObject(doc);
       doc = null;
     }
