@@ -102,10 +102,11 @@ namespace OC.Tests {
         }
 
         //画像を返すサーバー
-        static Srv Png() {
+        static Srv Png() { return new Srv(PngB(), "image/png"); }
+        static byte[] PngB() {
             var ms = new MemoryStream();
             new System.Drawing.Bitmap(16, 16).Save(ms, System.Drawing.Imaging.ImageFormat.Png);
-            return new Srv(ms.ToArray(), "image/png");
+            return ms.ToArray();
         }
 
         [Fact]
@@ -138,17 +139,21 @@ namespace OC.Tests {
         [Fact]
         public void FaviconCheckReadsThePagesIconLink() {
             string d = U.Tmp();
-            using (var l = Png())
-            using (var s = new Srv(System.Text.Encoding.UTF8.GetBytes("<html><head><link rel=\"icon\" href=\"" + l.Base + "i.ico\"></head><body>p</body></html>"))) {
-                U.Url(d, "lk", s.Base + "p");
+            //サイトのルートからのリンクと、リンクのないページ（同じポートの/favicon.ico）
+            using (var s = new Srv(System.Text.Encoding.UTF8.GetBytes("<html><head><link rel=\"icon\" href=\"/img/i.ico\"></head><body>p</body></html>"), null, PngB()))
+            using (var n = new Srv(null, null, PngB())) {
+                U.Url(d, "lk", s.Base + "d/p");
+                U.Url(d, "no", n.Base + "p");
                 using (var f = Frm(d))
                 using (var b = U.Answer(DialogResult.Yes)) {
                     Go(f, b, "RFMenu");
-                    Assert.Contains("faviconを1件取得しました。", b.Said.Last());
+                    Assert.Contains("faviconを2件取得しました。", b.Said.Last());
                     ocItem o = It(f, "lk");
                     Assert.True(o.Status.ocStat == oStat.suc && o.Status.StCode == 200, o.Status.Msg);
-                    Assert.Equal(l.Base + "i.ico", o.Fav.IcnUrl);
+                    Assert.Equal(s.Base + "img/i.ico", o.Fav.IcnUrl);
                     Assert.StartsWith("data:image/png;base64,", o.Fav.Icn64);
+                    Assert.Equal(n.Base + "favicon.ico", It(f, "no").Fav.IcnUrl);
+                    Assert.StartsWith("data:image/png;base64,", It(f, "no").Fav.Icn64);
                 }
             }
         }

@@ -71,12 +71,14 @@ namespace OC.Tests {
     //127.0.0.1 のページ: パスごとに状態とタイトル(fixを渡せばどのパスもその中身)
     sealed class Srv : IDisposable {
         System.Net.Sockets.TcpListener l = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
-        byte[] fix;
+        byte[] fix, ico;
         string ct;
         internal string Base { get; private set; }
-        internal Srv(byte[] f = null, string t = null) {
+        //ico: .icoのパスに返すPNG
+        internal Srv(byte[] f = null, string t = null, byte[] i = null) {
             fix = f;
             ct = t;
+            ico = i;
             l.Start();
             Base = "http://127.0.0.1:" + ((IPEndPoint)l.LocalEndpoint).Port + "/";
             new Thread(Loop) { IsBackground = true }.Start();
@@ -97,12 +99,14 @@ namespace OC.Tests {
             int code = 200;
             string h = "";
             byte[] b = fix;
+            string t = ct;
+            if (ico != null && p.EndsWith(".ico")) { b = ico; t = "image/png"; }
             if (b == null) {
                 if (p.StartsWith("s")) int.TryParse(p.Substring(1).Split('/')[0], out code);
                 if (p.StartsWith("r")) { code = 302; h = "Location: " + Base.Replace("127.0.0.1", "localhost") + "x\r\n"; }
                 b = Encoding.UTF8.GetBytes("<html><head><title>Page " + p + "</title></head><body>" + p + "</body></html>");
             }
-            h = "HTTP/1.1 " + code + " " + System.Web.HttpWorkerRequest.GetStatusDescription(code) + "\r\nContent-Type: " + (ct ?? "text/html; charset=utf-8")
+            h = "HTTP/1.1 " + code + " " + System.Web.HttpWorkerRequest.GetStatusDescription(code) + "\r\nContent-Type: " + (t ?? "text/html; charset=utf-8")
                 + "\r\nContent-Length: " + b.Length + "\r\nConnection: close\r\n" + h + "\r\n";
             byte[] hb = Encoding.ASCII.GetBytes(h);
             st.Write(hb, 0, hb.Length);

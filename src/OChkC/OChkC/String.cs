@@ -89,7 +89,7 @@ namespace OC {
             }
           }
         }
-        return (ur.Scheme + "://" + ur.Host + "/favicon.ico");
+        return (ur.GetLeftPart(UriPartial.Authority) + "/favicon.ico");
       }
     }
 
@@ -97,7 +97,7 @@ namespace OC {
 
     static string mkurl(Uri ur, string iur) {
       Uri i;
-      if(Uri.TryCreate(iur, UriKind.Absolute, out i)) {
+      if(Uri.TryCreate(iur, UriKind.Absolute, out i) && !i.IsFile) {
         if (i.Scheme != ur.Scheme) { return i.AbsoluteUri.Replace(i.Scheme + "://", ur.Scheme + "://"); }
         return i.AbsoluteUri;
       } else if(Uri.TryCreate(ur, iur, out i)) {
