@@ -142,7 +142,7 @@ namespace OC {
             for (int i = ubord.Controls.Count - 1; 0 <= i; i--) {
                 if (ubord.Controls[i].GetType() == typeof(LinkLabel)) {
                     ((LinkLabel)ubord.Controls[i]).LinkClicked -= LHndlr;
-                    ubord.Controls.RemoveAt(i);
+                    ubord.Controls[i].Dispose();
                 }
             }
             RLnk.Text = "";
@@ -318,9 +318,10 @@ namespace OC {
 
                 ie.Navigate2(ref url, ref Flags, ref TargetFrameName, ref PostData, ref Headers);
             } catch (COMException i) {
+                this.Cursor = Cursors.Default;
                 if (i.InnerException != null) {
                     msgbx.eshow("ナビゲート開始に失敗しました。(特殊)", "ナビゲート開始に失敗", i.InnerException);
-                }
+                } else { msgbx.eshow("ナビゲート開始に失敗しました。", "ナビゲート開始に失敗", i); }
             }
         }
 

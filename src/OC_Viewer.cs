@@ -394,7 +394,7 @@ ToolTipText = "作成日時：" + (Crate.Year != 1 ? Crate.ToString("yyyy/MM/dd 
 
         internal void Rn(string nn)
         {
-            if (string.IsNullOrEmpty(nn) || Name.Equals(nn)) return;
+            if (string.IsNullOrEmpty(nn) || Text.Equals(nn)) return;
             if (!string.IsNullOrEmpty(Name))
             {
                 if (string.IsNullOrEmpty(OldPas))
@@ -609,7 +609,7 @@ ToolTipText = "作成日時：" + (Crate.Year != 1 ? Crate.ToString("yyyy/MM/dd 
 
             foreach (ocNode nd in n.Nodes)
             {
-                if (o.ParFullPath.Contains(nd.FullPath))
+                if ((o.ParFullPath + "\\").StartsWith(nd.FullPath + "\\"))
                 {
                     var r = nSet(nd, o);
                     if (r == null)
@@ -655,10 +655,10 @@ ToolTipText = "作成日時：" + (Crate.Year != 1 ? Crate.ToString("yyyy/MM/dd 
             }
             foreach (ocNode nd in n.Nodes)
             {
-                if (o.ParFullPath.Contains(nd.FullPath))
+                if ((o.ParFullPath + "\\").StartsWith(nd.FullPath + "\\"))
                 {
                     var r = nSet(nd, o);
-                    if (r == null) { r = nSet(n.Add(MakeNode(n, o.ParFullPath)), o); r.ContextMenuStrip = n.ContextMenuStrip; n.Ref(); }
+                    if (r == null) { r = nSet(nd.Add(MakeNode(nd, o.ParFullPath)), o); r.ContextMenuStrip = nd.ContextMenuStrip; nd.Ref(); }
                     return r;
                 }
             }

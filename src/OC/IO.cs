@@ -243,11 +243,7 @@ namespace OC
                         string cnt = "";
                         if (ec == null)
                         {
-                            fs.Position = 0;
-                            using (var br = new BinaryReader(fs))
-                            {
-                                cnt = br.ReadString();
-                            }
+                            cnt = Encoding.Default.GetString(b);
                         }
                         else
                         {
@@ -273,7 +269,7 @@ namespace OC
                                 }
                                 else
                                 {
-                                    ls = new string[1];
+                                    ls = new string[] { cnt };
                                 }
                             }
                         }
@@ -1677,6 +1673,11 @@ namespace OC
                     n.Ref();
                     return c;
                 }
+                //1970年からのマイクロ秒
+                private static DateTime UtoD(long l)
+                {
+                    return new DateTime(1970, 1, 1, 9, 0, 0).AddTicks(l * 10);
+                }
                 private ocNode setDir(ocNode p)
                 {
                     bool BMTB = false;
@@ -1694,11 +1695,11 @@ namespace OC
                     {
                         title = "-";
                     }
-                    return new ocNode(p, title, DateTime.FromBinary(dateAdded), DateTime.FromBinary(lastModified), BMTB);
+                    return new ocNode(p, title, UtoD(dateAdded), UtoD(lastModified), BMTB);
                 }
                 private ocItem setItm(ocNode n)
                 {
-                    return new ocItem(n, new ocFav(title, uri, DateTime.FromBinary(dateAdded), DateTime.FromBinary(lastModified), DateTime.FromBinary(lastModified)), null);
+                    return new ocItem(n, new ocFav(title, uri, UtoD(dateAdded), UtoD(lastModified), UtoD(lastModified)), null);
                 }
                 private ocItem setFItm(ocNode n)
                 {
@@ -1715,7 +1716,7 @@ namespace OC
                             long.TryParse(i.Get("livemark/expiration") + "000", out e);
                         }
                     }
-                    var Ii = new ocItem(n, new ocFav(title, l, DateTime.FromBinary(dateAdded), DateTime.FromBinary(lastModified),DateTime.FromBinary(e)), null);
+                    var Ii = new ocItem(n, new ocFav(title, l, UtoD(dateAdded), UtoD(lastModified),UtoD(e)), null);
                     return Ii;
                 }
             }
@@ -1848,7 +1849,7 @@ namespace OC
                     {
                         return new DateTime();
                     }
-                    return new DateTime(1970, 1, 1, 9, 0, 0).AddTicks(l);
+                    return new DateTime(1601, 1, 1, 9, 0, 0).AddTicks(l * 10);
                 }
             }
         }

@@ -108,7 +108,7 @@ namespace OC
             }
             foreach (string s in Dirs)
             {
-                if (o.ParFullPath.StartsWith(s))
+                if ((o.ParFullPath + "\\").StartsWith(s + "\\"))
                 {
                     return true;
                 }
@@ -120,7 +120,7 @@ namespace OC
         {
             foreach (string s in Dirs)
             {
-                if (o.FullPath.StartsWith(s))
+                if ((o.FullPath + "\\").StartsWith(s + "\\"))
                 {
                     return true;
                 }
@@ -133,5 +133,8 @@ namespace OC
     {
         public ocFav fv { get; set; }
         public exst ex { get; set; }
+        //同じお気に入りと種類なら同じ例外
+        public override bool Equals(object obj) { exi x = obj as exi; return x != null && x.ex == ex && Equals(x.fv, fv); }
+        public override int GetHashCode() { return (fv == null ? 0 : fv.GetHashCode()) ^ ex.GetHashCode(); }
     }
 }

@@ -132,7 +132,7 @@ namespace OC
             if (bw.CancellationPending) return false;
             for (int i = 0; i < n.Nodes.Count; i++)
             {
-                SetStatus((ocNode)n.Nodes[i]);
+                if (!SetStatus((ocNode)n.Nodes[i])) return false;
             }
             return true;
         }
@@ -271,7 +271,7 @@ namespace OC
             if (bw.CancellationPending) return false;
             for (int i = 0; i < n.Nodes.Count; i++)
             {
-                SetStatusF((ocNode)n.Nodes[i],ic);
+                if (!SetStatusF((ocNode)n.Nodes[i],ic)) return false;
             }
             return true;
         }
@@ -419,7 +419,7 @@ namespace OC
             for (int i = Items.Count - 1; i >= 0;i-- )
             {
                 rItem r = Items[i];
-                if (r.Pas.StartsWith(n.Text))
+                if ((r.Pas + "\\").StartsWith(n.Text + "\\"))
                 {
                     Items.Remove(r);
                     b = true;
@@ -433,7 +433,7 @@ namespace OC
                     for (int j = rs.Items.Count - 1; j >= 0; j--)
                     {
                         rItem r = rs.Items[j];
-                        if (r.Pas.StartsWith(n.Text))
+                        if ((r.Pas + "\\").StartsWith(n.Text + "\\"))
                         {
                             rs.Items.Remove(r);
                         }
@@ -671,9 +671,9 @@ namespace OC
             bool fd = false;
             foreach (rItem rw in Items)
             {
-                if (rw.Pas.StartsWith(o.FullPath + "\\"))
+                if (rw.Pas == o.FullPath || rw.Pas.StartsWith(o.FullPath + "\\"))
                 {
-                    rw.Pas = rw.Pas.Replace(o.FullPath, nv);
+                    rw.Pas = nv + rw.Pas.Substring(o.FullPath.Length);
                     fd = true;
                 }
             }

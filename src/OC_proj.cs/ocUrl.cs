@@ -96,7 +96,7 @@ namespace OC {
         }
         public ocUrl(Uri ur, ref string iur):this() {
             buri = ur;
-            if (!NetworkInterface.GetIsNetworkAvailable()) {
+            if (!(ur.IsFile && ur.IsLoopback) && !NetworkInterface.GetIsNetworkAvailable()) {
                 ost = oStat.offline;
                 sd = -9;
                 msg = "ネットワークは現在利用出来ません。後でやり直してください。";
@@ -152,10 +152,9 @@ namespace OC {
             catch (WebException we) {
                 Madd(we.Message);
                 if (we.Response != null && we.Response.GetType() == typeof(HttpWebResponse))
-                    setHtm((HttpWebResponse)we.Response);
+                    using (we.Response) setHtm((HttpWebResponse)we.Response);
                 else {
                     sd = (int)we.Status;
-                    Madd(we.Message);
                     ost = CnvoSt(we.Status);
                 }
             }
@@ -208,7 +207,6 @@ namespace OC {
             }
         }
         private static string getenc(HttpWebResponse r) {
-            if (!string.IsNullOrEmpty(r.ContentEncoding)) return r.ContentEncoding;
             int rsc = r.ContentType.IndexOf("charset=", StringComparison.CurrentCultureIgnoreCase);
             if (rsc < 0) return "utf-8";
             string s = r.ContentType.Substring(rsc + 8);
@@ -231,7 +229,7 @@ namespace OC {
         }
         public ocUrl(Uri ur):this() {
             buri = ur;
-            if (!NetworkInterface.GetIsNetworkAvailable()) {
+            if (!(ur.IsFile && ur.IsLoopback) && !NetworkInterface.GetIsNetworkAvailable()) {
                 ost = oStat.offline;
                 sd = -9;
                 msg = "ネットワークは現在利用出来ません。後でやり直してください。";
@@ -280,10 +278,9 @@ namespace OC {
             catch (WebException we) {
                 Madd(we.Message);
                 if (we.Response != null && we.Response.GetType() == typeof(HttpWebResponse))
-                    setHtm((HttpWebResponse)we.Response);
+                    using (we.Response) setHtm((HttpWebResponse)we.Response);
                 else {
                     sd = (int)we.Status;
-                    Madd(we.Message);
                     ost = CnvoSt(we.Status);
                 }
             }
@@ -308,7 +305,7 @@ namespace OC {
                     ost = oStat.suc;
                     return;
                 }
-                Uri nur = new Uri(loc);
+                Uri nur = new Uri(rs.ResponseUri, loc);
                 if (!buri.Equals(nur)) {
                     ruri = nur;
                     return;
@@ -321,7 +318,6 @@ namespace OC {
             }
         }
         private void chkFtp(FtpWebRequest rq) {
-            rq.Credentials = CredentialCache.DefaultCredentials;
             rq.Timeout = tout;
             try {
                 using (FtpWebResponse rs = (FtpWebResponse)rq.GetResponse()) {
@@ -331,10 +327,9 @@ namespace OC {
             catch (WebException we) {
                 Madd(we.Message);
                 if (we.Response != null && we.Response.GetType() == typeof(FtpWebResponse))
-                    setFtp((FtpWebResponse)we.Response);
+                    using (we.Response) setFtp((FtpWebResponse)we.Response);
                 else {
                     sd = (int)we.Status;
-                    Madd(we.Message);
                     ost = CnvoSt(we.Status);
                 }
             }
@@ -348,7 +343,7 @@ namespace OC {
             SetRuri(rs.ResponseUri);
             sd = (int)rs.StatusCode;
             Madd(rs.StatusDescription);
-            ost = (rs.StatusCode == FtpStatusCode.CommandOK) ? oStat.suc : oStat.e_page;
+            ost = (CnvoSt(rs.StatusCode) == oStat.suc) ? oStat.suc : oStat.e_page;
         }
         private bool chkFile(Uri ur) {
             if (File.Exists(ur.LocalPath)) {
@@ -634,7 +629,7 @@ namespace OC {
             }
             catch (WebException we) {
                 if (we.Response != null && we.Response.GetType() == typeof(HttpWebResponse))
-                    return CnvoSt(((HttpWebResponse)we.Response).StatusCode);
+                    using (we.Response) return CnvoSt(((HttpWebResponse)we.Response).StatusCode);
                 return CnvoSt(we.Status);
             }
             catch {
@@ -642,7 +637,6 @@ namespace OC {
             }
         }
         private static oStat chkFtpr(FtpWebRequest rq) {
-            rq.Credentials = CredentialCache.DefaultCredentials;
             rq.Method = "NLST";
             rq.Timeout = 2000;
             try {
@@ -652,7 +646,7 @@ namespace OC {
             }
             catch (WebException we) {
                 if (we.Response != null && we.Response.GetType() == typeof(FtpWebResponse))
-                    return chkFtrs((FtpWebResponse)we.Response);
+                    using (we.Response) return chkFtrs((FtpWebResponse)we.Response);
                 return CnvoSt(we.Status);
             }
             catch {
@@ -660,7 +654,7 @@ namespace OC {
             }
         }
         private static oStat chkFtrs(FtpWebResponse rs) {
-            if (rs.StatusCode != FtpStatusCode.CommandOK) return oStat.w_svr;
+            if (CnvoSt(rs.StatusCode) != oStat.suc) return oStat.w_svr;
             return oStat.suc;
         }
         private void suc() {
@@ -676,7 +670,7 @@ namespace OC {
             Uri nr = new Uri(buri.AbsoluteUri);
             //Q:Query外し
             if (!string.IsNullOrEmpty(buri.Query)) {
-                nr = new Uri(nr.ToString().Replace(nr.Query, null));
+                nr = new Uri(nr.AbsoluteUri.Replace(nr.Query, null));
                 if (mkprt(nr)) return;
             }
             //LP:Path除去

@@ -658,7 +658,7 @@ namespace OC.Control
         private void LstMStrp_Opening(object sender, CancelEventArgs e)
         {
             e.Cancel = this.chking || this.LVR.SelectedIndices.Count == 0;
-            bool b = this.TVR.SelectedNode.Equals(this.TNs);
+            bool b = this.TNs.Equals(this.TVR.SelectedNode);
             this.LstTrBackMenu.Visible = b;
             this.LstResDelMenu.Visible = !b;
         }

@@ -278,8 +278,8 @@ namespace OC
                 oFilDialg.FileName = Path.GetFileName(PsTbx.Text);
                 if (oFilDialg.ShowDialog() == DialogResult.OK)
                 {
+                    bmCbx.SelectedIndex = SetBMT(Path.GetExtension(oFilDialg.FileName));
                     PsTbx.Text = oFilDialg.FileName;
-                    SetBMT(Path.GetExtension(PsTbx.Text));
                 }
             }
         }
@@ -291,9 +291,8 @@ namespace OC
 
         private void OKBtn_Click(object sender, EventArgs e)
         {
-            if(chk())
+            if(chk() && SetWeb())
             {
-                SetWeb();
                 this.DialogResult = DialogResult.OK;
                 this.Close();
             }

@@ -43,7 +43,7 @@ namespace OC {
             Url = new Uri("http://products.example/OC");
         }
         //from新者b保存
-        public ocFav(System.IO.FileInfo fi, string ur, string iur, bool ro) : this (fi.DirectoryName, fi.Name.Replace(fi.Extension, null), fi.Extension ?? ".url",
+        public ocFav(System.IO.FileInfo fi, string ur, string iur, bool ro) : this (fi.DirectoryName, System.IO.Path.GetFileNameWithoutExtension(fi.Name), fi.Extension ?? ".url",
             new Uri(ur), fi.CreationTime, fi.LastWriteTime, fi.LastAccessTime, iur){ ReadOnly = ro; }
         //from旧3
         public ocFav(string nm, string ur, DateTime cr, DateTime mf, DateTime la) : this(null, nm, null,

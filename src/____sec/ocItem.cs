@@ -19,7 +19,7 @@ namespace OC {
         bool ext { get; set; }
 
         //親のパスと名前で比較
-        public override int GetHashCode() { return base.GetHashCode(); }
+        public override int GetHashCode() { return (ParFullPath + "\\" + Text).GetHashCode(); }
         public override bool Equals(object obj) {
             if (obj == null || obj.GetType() != typeof(ocItem)) return false;
             ocItem o = (ocItem)obj;
@@ -44,6 +44,7 @@ namespace OC {
             switch (Status.ocStat)
             {
                 case oStat.suc:
+                    tipset(Fav.Crate.ToString("yyyy/MM/dd(ddd) HH:mm"));
                     if (!string.IsNullOrEmpty(Fav.Icn64))
                     {
                         if (ImageKey == Fav.IcnUrl) return;
@@ -54,7 +55,6 @@ namespace OC {
                         if (ImageKey == "suc") return;
                         ImageKey = "suc";
                     }
-                    tipset(Fav.Crate.ToString("yyyy/MM/dd(ddd) HH:mm"));
                     break;
                 case oStat.w_redrct:
                     if (ImageKey == "w_redrct") return;

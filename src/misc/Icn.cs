@@ -20,7 +20,7 @@ namespace OC {
             if (string.IsNullOrEmpty(f.Icn64) || string.IsNullOrEmpty(f.IcnUrl) || l.Images.ContainsKey(f.IcnUrl)) return;
             try {
                 string b = f.Icn64.Substring(f.Icn64.IndexOf(',') + 1);
-                using (var ms = new MemoryStream(Convert.FromBase64String(b))) l.Images.Add(f.IcnUrl, new Bitmap(Image.FromStream(ms)));
+                using (var ms = new MemoryStream(Convert.FromBase64String(b))) using (var m = Image.FromStream(ms)) l.Images.Add(f.IcnUrl, new Bitmap(m));
             } catch { }
         }
 
@@ -54,7 +54,7 @@ namespace OC {
             i = null;
             try {
                 string ct;
-                using (var ms = new MemoryStream(get(u, out ct))) i = new Bitmap(Image.FromStream(ms));
+                using (var ms = new MemoryStream(get(u, out ct))) using (var m = Image.FromStream(ms)) i = new Bitmap(m);
                 return true;
             } catch {
                 return false;
@@ -67,11 +67,12 @@ namespace OC {
             string ct;
             byte[] b = get(iu, out ct);
             Image i;
-            using (var ms = new MemoryStream(b)) i = new Bitmap(Image.FromStream(ms));
+            using (var ms = new MemoryStream(b)) using (var m = Image.FromStream(ms)) i = new Bitmap(m);
             string s = "data:" + (string.IsNullOrEmpty(ct) ? "image/x-icon" : ct.Split(';')[0]) + ";base64," + Convert.ToBase64String(b);
             bool c = f.IcnUrl != iu || f.Icn64 != s;
             f.UDI(iu, s);
             if (il != null && !il.Images.ContainsKey(iu)) il.Images.Add(iu, i);
+            else i.Dispose();
             return c;
         }
     }

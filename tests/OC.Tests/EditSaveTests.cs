@@ -239,17 +239,23 @@ namespace OC.Tests {
         [InlineData(0, bType.IE)]
         [InlineData(1, bType.IE_htm)]
         public void NewSetSave(int fm, bType b) {
-            string d = U.Tmp();
+            string d = U.Tmp(), o = Path.Combine(U.Tmp(), Fn[fm]);
+            if (fm == 0) U.Url(o, "q", "http://127.0.0.1:1/q"); else File.WriteAllText(o, Htm);
             using (var a = new Yes { Fmt = fm, Pas = Path.Combine(d, Fn[fm]) })
-            using (var f = Frm()) {
+            using (var f = Frm(o)) {
+                Assert.True(U.Pump(() => f.oEdt.Nodes.Count == 1));
                 U.Call(f, "TarAddMenu_Click", null, null);
-                var t = Top(f);
+                var t = Top(f, 1);
                 Menu(f, t, "ONAdDMenu");
                 TRn(f, TV(f).SelectedNode, "n");
                 Ed(f, "OIAdFMenu_Click"); LEnd(f, "z");
                 f.oEdt.SVStart(t.Text);
                 Assert.StartsWith("SV|新規：新規のお気に入りセット", a.Said.Single());
-                Assert.True(t.BookMark == b && t.Text == Fn[fm] && !t.Mdf);
+                //開いている同じ名前のセットとは別の名前になり、そちらを閉じてもこのセットのメニューは残る
+                Assert.True(t.BookMark == b && t.Text == Fn[fm] + "(1)" && !t.Mdf);
+                f.oEdt.Close(Fn[fm]);
+                Assert.True(f.oEdt.Nodes.Count == 1 && Top(f) == t);
+                Assert.Equal(new[] { t.Text, "出力:" + t.Text }, U.Get<ToolStripDropDownButton>(f, "SVBtn").DropDownItems.Cast<ToolStripItem>().Select(x => x.Text).Where(x => x.Contains(Fn[fm])));
                 TV(f).SelectedNode = t;
                 Ed(f, "OIAdFMenu_Click"); LEnd(f, "z2");
                 f.oEdt.SVStart(t.Text);
@@ -338,6 +344,8 @@ namespace OC.Tests {
         [Fact]
         public void TrushBack() {
             string d = U.Tmp(), r = Fav(d);
+            U.Url(Path.Combine(r, "t", "x", "y"), "k", "http://127.0.0.1:1/k");
+            U.Url(Path.Combine(r, "t2"), "h", "http://127.0.0.1:1/h");
             using (var f = Frm(r)) {
                 var t = Top(f); var tr = (Trush)f.oRs.TrsNode;
                 string w = Dump(t), k = Disk(r);
@@ -356,6 +364,14 @@ namespace OC.Tests {
                 Menu(f, Nd(f, "fav\\s2\\u"), "ONDelMenu");
                 tr.Back((ocNode)tr.Nodes[0]);
                 Assert.Equal("{g=http://127.0.0.1:1/g}", Dump(Nd(f, "fav\\s2\\u")));
+                //名前の頭が同じ隣のフォルダ(t)には入らず、途中のフォルダ(x)が無ければ作ってその下に戻る
+                Sel(f, It(f, "fav\\t2", "h")); Ed(f, "OIDelMenu_Click");
+                Menu(f, Nd(f, "fav\\t\\x\\y"), "ONDelMenu");
+                Menu(f, Nd(f, "fav\\t\\x"), "ONDelMenu");
+                tr.Back(tr.Items[0]);
+                tr.Back(tr.Nodes.Cast<ocNode>().Single(x => x.Text == "y"));
+                Assert.Equal("{h=http://127.0.0.1:1/h}", Dump(Nd(f, "fav\\t2")));
+                Assert.Equal("{e=http://127.0.0.1:1/ex{y{k=http://127.0.0.1:1/k}}}", Dump(Nd(f, "fav\\t")));
             }
         }
 

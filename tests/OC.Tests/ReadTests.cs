@@ -191,6 +191,9 @@ namespace OC.Tests {
                     f.Show();
                     Dlg(f, ix, p);
                     Assert.Equal(tree, Top(f));
+                    //jsonは1970年から、Chromeは1601年からのマイクロ秒
+                    if (ix == 3 || ix == 4) Assert.Equal(ix == 3 ? new DateTime(2010, 1, 1, 9, 0, 0) : new DateTime(2010, 1, 12, 6, 20, 0),
+                        ((ocNode)f.oEdt.Nodes[0].Nodes[0]).Crate);
                     Assert.True(U.Get<ToolStripMenuItem>(f, Menu[ix]).Available);
                     f.oEdt.Nodes.Clear();
                     U.Call(f, Menu[ix] + "_Click", null, EventArgs.Empty);

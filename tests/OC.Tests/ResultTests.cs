@@ -36,8 +36,10 @@ namespace OC.Tests {
         [Fact]
         public void CheckGroupsEachFavoriteByStatusWithOcUrlMessage() {
             string d = U.Tmp();
-            using (var s = new Srv()) {
+            using (var s = new Srv())
+            using (var ft = new Ftp()) {
                 U.Url(d, "ok", s.Base + "x");
+                U.Url(d, "ft", ft.Base + "f.txt");
                 U.Url(d, "nf", s.Base + "s404");
                 U.Url(d, "rd", s.Base + "r");
                 U.Url(d, "sv", s.Base + "s503");
@@ -50,8 +52,8 @@ namespace OC.Tests {
                     Thread.Sleep(1000);
                     Assert.Empty(ck.Items);
                     Assert.True(U.Pump(() => b.Said.Count > 0 && !f.oRs.chking, 60000));
-                    Assert.Contains("[対象：5 件 ]", b.Said[0]);
-                    Assert.Contains("[処理：5 件 ]", b.Said[0]);
+                    Assert.Contains("[対象：6 件 ]", b.Said[0]);
+                    Assert.Contains("[処理：6 件 ]", b.Said[0]);
                     Assert.Contains("[問題：4 件 ]", b.Said[0]);
                     Assert.Same(ck, R<TreeView>(f, "TVR").Nodes[0]);
                     Assert.Equal("問題", ck.Text);
@@ -69,12 +71,13 @@ namespace OC.Tests {
                     Assert.StartsWith("[ 404 ]", It(f, "nf").Status.Msg);
                     Assert.StartsWith("[ 503 ]", It(f, "sv").Status.Msg);
                     Assert.Equal(oStat.suc, It(f, "ok").Status.ocStat);
+                    Assert.Equal(oStat.suc, It(f, "ft").Status.ocStat);
                     Assert.Equal(4, ck.Items.Count);
                     Assert.Equal(4, R<ListView>(f, "LVR").Items.Count);
                     //グループを選んだままもう一度
                     R<TreeView>(f, "TVR").SelectedNode = g[2];
                     Go(f, b, "GoBtn");
-                    Assert.Contains("[処理：5 件 ]", b.Said.Last());
+                    Assert.Contains("[処理：6 件 ]", b.Said.Last());
                 }
             }
         }
@@ -231,13 +234,21 @@ namespace OC.Tests {
                     var lv = R<ListView>(f, "LVR");
                     var elv = U.Get<ListView>(f.oEdt, "LV");
                     var g = ck.Nodes.Cast<rsNode>().Single();
+                    //結果のツリーで何も選んでいない時の右クリックは開かない
+                    var ce = new System.ComponentModel.CancelEventArgs();
+                    U.Call(f.oRs, "LstMStrp_Opening", lv, ce);
+                    Assert.True(ce.Cancel);
                     tv.SelectedNode = g;
                     Assert.Equal("n2,n3,nf", Txt(lv.Items.Cast<rItem>()));
-                    //選ぶとエディタで選ばれ、Enterで開く
+                    //行のお気に入りがあるフォルダの名前を変えても、選ぶとエディタで選ばれ、Enterで開く
+                    var etv = U.Get<TreeView>(f.oEdt, "TV");
+                    f.oEdt.Nodes[0].Nodes[0].BeginEdit();
+                    U.Get<TextBox>(etv, "edit_text_box").Text = "sub2";
+                    f.oEdt.Nodes[0].Nodes[0].EndEdit(false);
                     ocItem nv = null;
                     f.oEdt.NavStart += (x, e) => nv = e.ocItem;
                     lv.Items.Cast<rItem>().Single(r => r.Text == "n2").Selected = true;
-                    Assert.Equal("sub", U.Get<TreeView>(f.oEdt, "TV").SelectedNode.Text);
+                    Assert.Equal("sub2", etv.SelectedNode.Text);
                     Assert.Equal("n2", elv.SelectedItems.Cast<ocItem>().Single().Text);
                     U.Call(f.oRs, "LVR_KeyPress", lv, new KeyPressEventArgs('\r'));
                     Assert.Equal("n2", nv.Text);
@@ -301,6 +312,21 @@ namespace OC.Tests {
                         Assert.Equal(oStat.e_page, It(f, "apple").Status.ocStat);
                     }
                 }
+            }
+        }
+
+        //例外セット: 加えたものは外せ、フォルダは名前の頭が同じ隣のフォルダを含まない
+        [Fact]
+        public void ExclusionsRemoveWhatWasAddedAndKeepToTheirFolder() {
+            string d = U.Tmp();
+            U.Url(Path.Combine(d, "s"), "a", "http://127.0.0.1:1/a");
+            U.Url(Path.Combine(d, "s2"), "b", "http://127.0.0.1:1/b");
+            using (var f = Frm(d)) {
+                var x = new exlst();
+                ocItem a = It(f, "a"), b = It(f, "b");
+                Assert.True(x.Add(a, exst.url) && x.remov(a, exst.url) && x.Items.Count == 0);
+                x.Add(a.Par);
+                Assert.True(x.exist(a) && !x.exist(b) && !x.exist(b.Par));
             }
         }
 

@@ -115,4 +115,52 @@ namespace OC.Tests {
         }
         public void Dispose() { l.Stop(); }
     }
+
+    //127.0.0.1 のFTP(受け身の転送): どのファイルも一行を返す
+    sealed class Ftp : IDisposable {
+        System.Net.Sockets.TcpListener l = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+        internal string Base { get; private set; }
+        internal Ftp() {
+            l.Start();
+            Base = "ftp://127.0.0.1:" + ((IPEndPoint)l.LocalEndpoint).Port + "/";
+            new Thread(() => {
+                while (true) {
+                    System.Net.Sockets.TcpClient c;
+                    try { c = l.AcceptTcpClient(); } catch { return; }
+                    new Thread(() => { try { Answer(c); } catch { } finally { c.Close(); } }) { IsBackground = true }.Start();
+                }
+            }) { IsBackground = true }.Start();
+        }
+        void Answer(System.Net.Sockets.TcpClient c) {
+            var r = new StreamReader(c.GetStream(), Encoding.ASCII);
+            var w = new StreamWriter(c.GetStream(), Encoding.ASCII) { AutoFlush = true, NewLine = "\r\n" };
+            System.Net.Sockets.TcpListener d = null;
+            w.WriteLine("220 ready");
+            for (string s; (s = r.ReadLine()) != null;) {
+                switch (s.Split(' ')[0].ToUpperInvariant()) {
+                    case "USER": w.WriteLine("331 password"); break;
+                    case "PASS": w.WriteLine("230 logged in"); break;
+                    case "PWD": w.WriteLine("257 \"/\""); break;
+                    case "CWD": w.WriteLine("250 ok"); break;
+                    case "TYPE": w.WriteLine("200 ok"); break;
+                    case "PASV":
+                        d = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+                        d.Start();
+                        int p = ((IPEndPoint)d.LocalEndpoint).Port;
+                        w.WriteLine("227 Entering Passive Mode (127,0,0,1," + p / 256 + "," + p % 256 + ")");
+                        break;
+                    case "RETR":
+                    case "NLST":
+                        w.WriteLine("150 opening data");
+                        using (var dc = d.AcceptTcpClient()) dc.GetStream().Write(Encoding.ASCII.GetBytes("ftp\r\n"), 0, 5);
+                        d.Stop();
+                        w.WriteLine("226 done");
+                        break;
+                    case "QUIT": w.WriteLine("221 bye"); return;
+                    default: w.WriteLine("502 not implemented"); break;
+                }
+            }
+        }
+        public void Dispose() { l.Stop(); }
+    }
 }

@@ -61,7 +61,9 @@ namespace OC {
             if (string.IsNullOrEmpty(c) || (c.IndexOf("content-type", StringComparison.CurrentCultureIgnoreCase) != 0)) { continue; }
 
             string a = (string)heMetaT.InvokeMember("content", System.Reflection.BindingFlags.GetProperty, null, o, null);
-            string ec = a.Substring(a.IndexOf("charset=")).Replace("charset=", null);
+            int ci = a.IndexOf("charset=", StringComparison.CurrentCultureIgnoreCase);
+            if (ci < 0) { continue; }
+            string ec = a.Substring(ci + 8);
             if (string.IsNullOrEmpty(ec)) { continue; }
 
             Encoding enc = Encoding.GetEncoding(ec);
@@ -116,7 +118,11 @@ namespace OC {
       return a;
     }
 
-    public void Dispose() { GC.ReRegisterForFinalize(this); }
+    public void Dispose() {
+      if (doc != null && System.Runtime.InteropServices.Marshal.IsComObject(doc)) { System.Runtime.InteropServices.Marshal.ReleaseComObject(doc); }
+      doc = null;
+      GC.SuppressFinalize(this);
+    }
   }
 
   internal abstract class rTopNode : System.Windows.Forms.TreeNode, IResTopNode {

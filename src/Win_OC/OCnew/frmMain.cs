@@ -72,9 +72,9 @@ namespace OC
             obwsr.ieBounds = cnf.ieBounds;
 
             WindowState = cnf.win;
-            FVCntnr.SplitterDistance = cnf.Rdis;
             RShow = !oRs.Empty && cnf.RShow;
             RMax = cnf.RMax;
+            FVCntnr.SplitterDistance = cnf.Rdis;
 
             if (cnf.Edis > 25) { 
                 bctnr.SplitterDistance = cnf.Edis; 
@@ -771,7 +771,7 @@ namespace OC
                                     + ts.Minutes.ToString("00:")
                                     + ts.Seconds.ToString("00")
                                     + "."
-                                    + ts.Milliseconds.ToString("0000")
+                                    + ts.Milliseconds.ToString("000")
                                     + " ]";
             return m;
         }
@@ -1081,6 +1081,7 @@ namespace OC
                             stLbl.Text = "保存しました。";
                             t.BookMark = Sdg.BookMark;
                             string nm = Path.GetFileName(Sdg.Pas);
+                            if (nm != t.Text) { nm = oEdt.AdNName(nm); }
 
                             t.SetIcon(nLst);
                             oRs.NodeRN(t, nm);

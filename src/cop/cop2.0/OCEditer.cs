@@ -230,7 +230,7 @@ namespace OC.Control {
          return true;
       }
 
-      private string AdNName(string t) {                    //個別リネーム ocAdd
+      internal string AdNName(string t) {                    //個別リネーム ocAdd
          if (!TVname(t)) return t;                            //重複してなければここで返還
          int x = 1;
          for (; TVname(t + x.ToString("(0)")); x++) ;
