@@ -150,7 +150,6 @@ namespace OC.Tests {
                         w.WriteLine("227 Entering Passive Mode (127,0,0,1," + p / 256 + "," + p % 256 + ")");
                         break;
                     case "RETR":
-                    case "NLST":
                         w.WriteLine("150 opening data");
                         using (var dc = d.AcceptTcpClient()) dc.GetStream().Write(Encoding.ASCII.GetBytes("ftp\r\n"), 0, 5);
                         d.Stop();
