@@ -350,7 +350,7 @@ namespace OC {
                 ost = oStat.suc;
                 return true;
             }
-            sd = 404;
+            sd = (int)HttpStatusCode.NotFound;
             ost = oStat.e_page;
             Madd("指定されたパスは存在しません。");
             return false;

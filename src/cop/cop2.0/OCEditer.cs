@@ -258,7 +258,7 @@ namespace OC.Control {
       }
 
       private void LV_KeyPress(object s, KeyPressEventArgs e) {  //select keyenter press
-         if (e.KeyChar != 13) return;                                    //cancel 
+         if (e.KeyChar != (char)Keys.Enter) return;                                    //cancel 
          if (LV.SelectedItems.Count == 0) return;
          DateTime now_dt = DateTime.Now;
          if (now_dt.Subtract(kt).TotalSeconds < 3) return;
@@ -384,7 +384,7 @@ namespace OC.Control {
          if (NodeCpy == null || NodeMV == null) return;
          if (!pastChk(n, d, cut)) return;
          ocNode nc = n.Add(d);
-         if (((TopNode)n.Root).BookMark == 0 && ((TopNode)d.Root).BookMark != 0) nc.add = true;
+         if (((TopNode)n.Root).BookMark == bType.IE && ((TopNode)d.Root).BookMark != bType.IE) nc.add = true;
          else if (cut) nc.mov = true;
          else nc.cpy = true;
          if (cut) {
@@ -411,7 +411,7 @@ namespace OC.Control {
          ocItem io = n.Addi(i);                            //item
          if (n.IsSelected) LV.Items.Add(io);                    //listview
         
-         if (((TopNode)n.Root).BookMark == 0 && ((TopNode)i.Par.Root).BookMark != 0) io.add = true;
+         if (((TopNode)n.Root).BookMark == bType.IE && ((TopNode)i.Par.Root).BookMark != bType.IE) io.add = true;
          else if (cut) io.mov = true;
          else io.cpy = true;
 
@@ -604,7 +604,7 @@ namespace OC.Control {
          foreach (TopNode n in TV.Nodes) {
             if (!n.Text.Equals(nm)) continue;                        //search name.
             if (n.Mdf) return true;
-            return n.BookMark != 0 && n.BookMark != bType.IE_htm && n.BookMark != bType.MF && n.BookMark != bType.BR;
+            return n.BookMark != bType.IE && n.BookMark != bType.IE_htm && n.BookMark != bType.MF && n.BookMark != bType.BR;
          }
          return false;
       }
@@ -614,7 +614,7 @@ namespace OC.Control {
          if (n == null || n.GetType() != typeof(TopNode)) return;
          if (NodeSave != null) {
             NodeSave(this, new OCEvntArgs(n));    //Call SCF and Openerform
-            if (((TopNode)n).BookMark == 0) TV_Ref();             // folder
+            if (((TopNode)n).BookMark == bType.IE) TV_Ref();             // folder
          }
       }
 
@@ -623,7 +623,7 @@ namespace OC.Control {
             TopNode n = (TopNode)TV.Nodes[i];               //SearchNode
             if (!n.Text.Equals(nm) || !SVActve(nm) || NodeSave == null) continue;      //can save chk.
             NodeSave(this, new OCEvntArgs(n));     //Call Core or shortcut
-            if (n.BookMark == 0) TV_Ref();
+            if (n.BookMark == bType.IE) TV_Ref();
             break;
          }
       }
