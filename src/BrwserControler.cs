@@ -154,7 +154,6 @@ namespace OC {
                 return;
             }
 
-            oStat r;
             foreach (ocuf uf in o.UrFlrs) {
                 LinkLabel k = new LinkLabel();
                 k.AutoSize = true;
@@ -163,8 +162,7 @@ namespace OC {
                 k.Margin = new Padding(0);
                 k.AutoEllipsis = true;
 
-                r = uf.stat;
-                switch (r) {
+                switch (uf.stat) {
                 case oStat.e_page:
                     k.LinkColor = Color.Red;
                     tips.SetToolTip(k, "ページアクセスできません");

@@ -516,7 +516,7 @@ ToolTipText = "作成日時：" + (Crate.Year != 1 ? Crate.ToString("yyyy/MM/dd 
             Make(ps);
             SetIcon(nlst);
         }
-        internal TopNode(tpn t, ImageList nlst,ImageList ilst):base((ocn)t,ilst)
+        internal TopNode(tpn t, ImageList nlst,ImageList ilst):base(t,ilst)
         {
             BookMark = t.bm;
             rDate = t.rDate;
@@ -680,11 +680,8 @@ ToolTipText = "作成日時：" + (Crate.Year != 1 ? Crate.ToString("yyyy/MM/dd 
                     return;
                 }
             }
-            {
-                var nn = n.Add(o);
-                nn.ContextMenuStrip = n.ContextMenuStrip;
-                n.Ref();
-            }
+            n.Add(o).ContextMenuStrip = n.ContextMenuStrip;
+            n.Ref();
             
         }
 

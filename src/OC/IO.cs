@@ -939,8 +939,7 @@ namespace OC
             {
                 var nu8 = u8.GetBytes(tx);
                 var jis = Encoding.Convert(u8, enc, nu8);
-                var sjs = enc.GetString(jis);
-                return sjs;
+                return enc.GetString(jis);
             }
             private static bool MakeURL(string ps, string cnt, bool utf8)
             {
@@ -1490,8 +1489,7 @@ namespace OC
                 var fu = he.GetAttribute("FEEDURL");
                 var ic = he.GetAttribute("ICON_URI");
                 var i6 = he.GetAttribute("ICON");
-                var it = new ocItem(n, new ocFav(he.InnerText, u, d, l, ic, i6, string.IsNullOrEmpty(i6) ? he.OuterHtml : he.OuterHtml.Replace(i6, null), !string.IsNullOrEmpty(fu)), null);
-                return it;
+                return new ocItem(n, new ocFav(he.InnerText, u, d, l, ic, i6, string.IsNullOrEmpty(i6) ? he.OuterHtml : he.OuterHtml.Replace(i6, null), !string.IsNullOrEmpty(fu)), null);
             }
             protected override string cnvStrt(string title)
             {
@@ -1543,8 +1541,7 @@ namespace OC
             }
             protected override string adFile(ocFav f)
             {
-                var s = "<DT><A HREF=\"" + f.Url + "\" ADD_DATE=\"" + DtoS(f.Crate) + "\" LAST_MODIFIED=\"" + DtoS(f.Modif) + (string.IsNullOrEmpty(f.IcnUrl) ? "" : "\" ICON_URI=\"" + f.IcnUrl) + (string.IsNullOrEmpty(f.Icn64) ? "" : "\" ICON=\"" + f.Icn64) + "\">" + f.Name + "</A>\r\n";
-                return s;
+                return "<DT><A HREF=\"" + f.Url + "\" ADD_DATE=\"" + DtoS(f.Crate) + "\" LAST_MODIFIED=\"" + DtoS(f.Modif) + (string.IsNullOrEmpty(f.IcnUrl) ? "" : "\" ICON_URI=\"" + f.IcnUrl) + (string.IsNullOrEmpty(f.Icn64) ? "" : "\" ICON=\"" + f.Icn64) + "\">" + f.Name + "</A>\r\n";
             }
         }
         #endregion //MF
@@ -1716,8 +1713,7 @@ namespace OC
                             long.TryParse(i.Get("livemark/expiration") + "000", out e);
                         }
                     }
-                    var Ii = new ocItem(n, new ocFav(title, l, UtoD(dateAdded), UtoD(lastModified),UtoD(e)), null);
-                    return Ii;
+                    return new ocItem(n, new ocFav(title, l, UtoD(dateAdded), UtoD(lastModified),UtoD(e)), null);
                 }
             }
             [DataContract]
@@ -1758,8 +1754,7 @@ namespace OC
                 {
                     using (var sr = new StreamReader(n.Name))
                     {
-                        int c=((chJson)ser.ReadObject(sr.BaseStream)).MakeNode(n);
-                        return c;
+                        return ((chJson)ser.ReadObject(sr.BaseStream)).MakeNode(n);
                     }
                 }
                 catch (Exception e)
@@ -1839,8 +1834,7 @@ namespace OC
                 private ocItem SetFav(ocNode p)
                 {
                     var dta = StoD(date_added);
-                    var i = new ocItem(p, new ocFav(name, url, dta, dta, dta), null);
-                    return i;
+                    return new ocItem(p, new ocFav(name, url, dta, dta, dta), null);
                 }
                 internal static DateTime StoD(string s)
                 {
@@ -1957,8 +1951,7 @@ namespace OC
                 {
                     return null;
                 }
-                var It = new ocItem(n, new ocFav(s, u, d, d, d), null);
-                return It;
+                return new ocItem(n, new ocFav(s, u, d, d, d), null);
             }
             #endregion
         }

@@ -166,7 +166,7 @@ namespace OC
             int j = 0;
             for (; j < Nodes.Count;j++ )
             {
-                if ((int)(((rsNode)Nodes[j]).Stat)>(int)(o.Status.ocStat) )
+                if (((rsNode)Nodes[j]).Stat > o.Status.ocStat)
                 {
                     break;
                 }
@@ -494,7 +494,7 @@ namespace OC
                 int i = 0;
                 for (; i < Nodes.Count; i++)
                 {
-                    if ((int)(((rsNode)Nodes[i]).Stat) > (int)(o.Status.ocStat))
+                    if (((rsNode)Nodes[i]).Stat > o.Status.ocStat)
                     {
                         break;
                     }
@@ -630,7 +630,7 @@ namespace OC
             int j = 0;
             for (; j < Nodes.Count; j++)
             {
-                if ((int)(((rsNode)Nodes[j]).Stat) > (int)(o.Status.ocStat))
+                if (((rsNode)Nodes[j]).Stat > o.Status.ocStat)
                 {
                     break;
                 }

@@ -408,7 +408,7 @@ namespace OC.Control
             for (int i = 0; i < this.TVR.Nodes.Count; i++)
             {
                 if(this.TVR.Nodes[i].GetType()==typeof(findn))
-                { findn F = (findn)this.TVR.Nodes[i];  F.FindR(this.Tn,this.chkTrushHndlr);}
+                ((findn)this.TVR.Nodes[i]).FindR(this.Tn,this.chkTrushHndlr);
             }           
             
         }
@@ -465,17 +465,16 @@ namespace OC.Control
             OnMsgChnged(n);
             if (n.Equals(this.TNs))
             {
-                this.LVR.Items.AddRange((ListViewItem[])this.TNs.Items.ToArray());
+                this.LVR.Items.AddRange(this.TNs.Items.ToArray());
             }
             else if (n.GetType() == typeof(ocNode)) { return; }
             else if (n.GetType() == typeof(rsNode))
             {
-                this.LVR.Items.AddRange((ListViewItem[])((rsNode)n).Items.ToArray());
+                this.LVR.Items.AddRange(((rsNode)n).Items.ToArray());
             }
             else
             {
-                rTopNode T = (rTopNode)n;
-                this.LVR.Items.AddRange((ListViewItem[])T.Items.ToArray());
+                this.LVR.Items.AddRange(((rTopNode)n).Items.ToArray());
             }
             Application.DoEvents();
             if (i < 0 || LVR.Items.Count == 0) { return; }
@@ -641,8 +640,7 @@ namespace OC.Control
             if (e.UserState == null) { return;}
             if(e.UserState.GetType()==typeof(rItem))
             {
-                rItem x = (rItem)e.UserState;
-                this.LVR.Items.Add(x);
+                this.LVR.Items.Add((rItem)e.UserState);
             }
         }
         private void bw_RunWorkerCompleted(object s, RunWorkerCompletedEventArgs e)
@@ -696,7 +694,7 @@ namespace OC.Control
         {
             for (int i = (s.Items.Count - 1); i >= 0; i--)
             {
-                this.Check_Trush((rItem)s.Items[i]);
+                this.Check_Trush(s.Items[i]);
             }
             for (int i = (s.Nodes.Count - 1); i >= 0; i--)
             {

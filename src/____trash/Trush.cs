@@ -131,7 +131,7 @@ namespace OC {
         }
         internal void Clear(TopNode n) {
             for (int i = Items.Count - 1; i >= 0; i--) {
-                ocItem o = (ocItem)Items[i];
+                ocItem o = Items[i];
                 if (o.Par.ParRoot.Equals(n)) Items.Remove(o);
             }
             for (int i = Nodes.Count - 1; i >= 0; i--) {

@@ -160,7 +160,7 @@ namespace OC
                     {
                         System.IO.File.WriteAllText(sfd.FileName
                             , "[エラーレポート:" + this.Text + "]\r\n"
-                            + "[" + Application.ProductName + Application.ProductVersion.ToString() + "]\r\n"
+                            + "[" + Application.ProductName + Application.ProductVersion + "]\r\n"
                             + "[OS:" + Environment.OSVersion.ToString().Replace("Microsoft Windows ", null) + "]\r\n"
                             + "＜システムメッセージ＞\r\n" + this.tbx.Text);
                     }
@@ -184,7 +184,7 @@ namespace OC
                          + "[OS:" + Environment.OSVersion.ToString().Replace("Microsoft Windows ", null) + "]\r\n"
                          + "＜システムメッセージ＞\r\n" + this.tbx.Text
 
-                         , Application.ProductName + Application.ProductVersion.ToString() + "_エラーレポート[" + this.Text + "]");
+                         , Application.ProductName + Application.ProductVersion + "_エラーレポート[" + this.Text + "]");
             }
             catch (Exception eml)
             {
@@ -249,20 +249,17 @@ namespace OC
         }
         internal static bool ynshow(string msg, string title)
         {
-            var dbr = System.Windows.Forms.MessageBox.Show(msg, title, System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question);
-            return dbr == System.Windows.Forms.DialogResult.Yes;
+            return System.Windows.Forms.MessageBox.Show(msg, title, System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes;
         }
 
         internal static bool okshow(string msg, string title)
         {
-            var dbr = System.Windows.Forms.MessageBox.Show(msg, title, System.Windows.Forms.MessageBoxButtons.OKCancel, System.Windows.Forms.MessageBoxIcon.Warning);
-            return dbr == System.Windows.Forms.DialogResult.OK;
+            return System.Windows.Forms.MessageBox.Show(msg, title, System.Windows.Forms.MessageBoxButtons.OKCancel, System.Windows.Forms.MessageBoxIcon.Warning) == System.Windows.Forms.DialogResult.OK;
         }
 
         internal static System.Windows.Forms.DialogResult wync(string msg, string title)
         {
-            var dbr = System.Windows.Forms.MessageBox.Show(msg, title, System.Windows.Forms.MessageBoxButtons.YesNoCancel, System.Windows.Forms.MessageBoxIcon.Warning);
-            return dbr;
+            return System.Windows.Forms.MessageBox.Show(msg, title, System.Windows.Forms.MessageBoxButtons.YesNoCancel, System.Windows.Forms.MessageBoxIcon.Warning);
         }
 
     }//class

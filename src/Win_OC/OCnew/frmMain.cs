@@ -763,7 +763,7 @@ namespace OC
             System.DateTime s = (System.DateTime)tpBr.Tag;
             System.TimeSpan ts = e - s;
 
-            string m =  "\r\n" +
+            return "\r\n" +
                     "\r\n" +
                     "\u3000[開始：" + s.ToString("HH:mm:ss.ffff ]") + "\r\n" +
                     "\u3000[終了：" + e.ToString("HH:mm:ss.ffff ]") + "\r\n" +
@@ -773,7 +773,6 @@ namespace OC
                                     + "."
                                     + ts.Milliseconds.ToString("000")
                                     + " ]";
-            return m;
         }
 
 

@@ -137,7 +137,7 @@ namespace OC.Control {
             foreach (TopNode tn in TV.Nodes) {
                ocNode n = tn.TrBack(e.ocItem);
                if (n == null) continue;                                //next node ssearch.
-               if (n.IsSelected) LV.Items.Add((ListViewItem)e.ocItem);
+               if (n.IsSelected) LV.Items.Add(e.ocItem);
                else TV.SelectedNode = n;
                break;
             }
@@ -369,8 +369,7 @@ namespace OC.Control {
 
          if (CpyItm.GetType() == typeof(List<ocItem>)) {
             bool b = false;
-            List<ocItem> itms = (List<ocItem>)CpyItm;
-            foreach (ocItem i in itms) {
+            foreach (ocItem i in (List<ocItem>)CpyItm) {
                b = i.cut;
                past(n, i, b);
             }
