@@ -690,11 +690,11 @@ ToolTipText = "作成日時：" + (Crate.Year != 1 ? Crate.ToString("yyyy/MM/dd 
             foreach (ocItem itm in o)
             {
                 bool ismg = false;
-                foreach (ocItem oci in n.Items)
+                foreach (ocItem oi in n.Items)
                 {
-                    if (oci.Text.Equals(itm.Text))
+                    if (oi.Text.Equals(itm.Text))
                     {
-                        if (!oci.Fav.Url.Equals(itm.Fav.Url))
+                        if (!oi.Fav.Url.Equals(itm.Fav.Url))
                         {
                             var cp = itm.Cpy(itm.Text + "(ゴミ箱戻し)", n);
                             cp.mdf = itm.mdf;

@@ -187,13 +187,13 @@ namespace OC
             private void gets(ocNode n)
             {
                 var i = new DirectoryInfo(n.Name);
-                foreach (var Di in i.GetFiles())
+                foreach (var Fi in i.GetFiles())
                 {
-                    setFav(ref n, Di);
+                    setFav(ref n, Fi);
                 }
-                foreach (var Fi in i.GetDirectories())
+                foreach (var Di in i.GetDirectories())
                 {
-                    setNode(ref n, Fi);
+                    setNode(ref n, Di);
                 }
             }
             private void setNode(ref ocNode n, DirectoryInfo dr)

@@ -22,45 +22,45 @@ namespace OC.Control
         private WMark WNs;
         private chker CNs;
         private TreeNodeCollection Tn;
-        private event EventHandler<RSEvntArgs> ae;
+        private event EventHandler<RSEvntArgs> itemChanged;
         public event EventHandler<RSEvntArgs> ItemChanged { 
-            add { ae += value; }
-            remove { ae -= value; }
+            add { itemChanged += value; }
+            remove { itemChanged -= value; }
         }
-        private event EventHandler<RSEvntArgs> af;
+        private event EventHandler<RSEvntArgs> checkTrush;
         public event EventHandler<RSEvntArgs> CheckTrush { 
-            add { af += value; }
-            remove { af -= value; }
+            add { checkTrush += value; }
+            remove { checkTrush -= value; }
         }
-        private event EventHandler<RSEvntArgs> ag;
+        private event EventHandler<RSEvntArgs> navStart;
         public event EventHandler<RSEvntArgs> NavStart {
-            add { ag += value; }
-            remove { ag -= value; }
+            add { navStart += value; }
+            remove { navStart -= value; }
         }
-        private event EventHandler<OCEvntArgs> ah;
+        private event EventHandler<OCEvntArgs> trushBack;
         public event EventHandler<OCEvntArgs> TrushBack {
-            add { ah += value; }
-            remove { ah -= value; }
+            add { trushBack += value; }
+            remove { trushBack -= value; }
         }
-        private event ProgressChangedEventHandler ai;
+        private event ProgressChangedEventHandler prgChnge;
         public event ProgressChangedEventHandler PrgChnge { 
-            add { ai += value; }
-            remove { ai -= value; }
+            add { prgChnge += value; }
+            remove { prgChnge -= value; }
         }
-        private event RunWorkerCompletedEventHandler aj;
+        private event RunWorkerCompletedEventHandler fCmplte;
         public event RunWorkerCompletedEventHandler FCmplte { 
-            add { aj += value; }
-            remove { aj -= value; }
+            add { fCmplte += value; }
+            remove { fCmplte -= value; }
         }
-        private event EventHandler<ResEvntArgs> ak;
+        private event EventHandler<ResEvntArgs> activChnged;
         public event EventHandler<ResEvntArgs> ActivChnged { 
-            add { ak += value; }
-            remove { ak -= value; }
+            add { activChnged += value; }
+            remove { activChnged -= value; }
         }
-        private event EventHandler<MsgEvntArgs> al;
+        private event EventHandler<MsgEvntArgs> msgChnged;
         public event EventHandler<MsgEvntArgs> MsgChnged { 
-            add { al += value; }
-            remove { al -= value; }
+            add { msgChnged += value; }
+            remove { msgChnged -= value; }
         }
         protected override void Dispose(bool disposing)
         {
@@ -242,9 +242,9 @@ namespace OC.Control
         }
         private void OnMsgChnged(string m)
         {
-            if (al != null)
+            if (msgChnged != null)
             {
-                al(this, new MsgEvntArgs(m));
+                msgChnged(this, new MsgEvntArgs(m));
             }
         }
         internal void MsgChange(bool opn)
@@ -428,14 +428,14 @@ namespace OC.Control
             if (this.TVR.SelectedNode == null) { return; }
             if (this.TVR.SelectedNode.Equals(this.TNs)) { return; }
             if(this.LVR.SelectedItems.Count==0) { return; }
-            if (this.ae == null) { return; }
-            this.ae(s, new RSEvntArgs((rItem)this.LVR.SelectedItems[0]));
+            if (this.itemChanged == null) { return; }
+            this.itemChanged(s, new RSEvntArgs((rItem)this.LVR.SelectedItems[0]));
         }
         private void LVR_DoubleClick(object s, System.EventArgs e)
         {
             if (this.LVR.SelectedItems.Count == 0) { return; }
-            if (this.ag != null)
-                this.ag(s, new RSEvntArgs((rItem)this.LVR.SelectedItems[0]));
+            if (this.navStart != null)
+                this.navStart(s, new RSEvntArgs((rItem)this.LVR.SelectedItems[0]));
         }
         private DateTime kt;
         private void LVR_KeyPress(object s, KeyPressEventArgs e)
@@ -445,8 +445,8 @@ namespace OC.Control
             DateTime nt = DateTime.Now;
             if (nt.Subtract(this.kt).TotalSeconds < 3) { return; }
             this.kt = nt;
-            if (this.ag != null)
-                this.ag(s, new RSEvntArgs((rItem)this.LVR.SelectedItems[0]));
+            if (this.navStart != null)
+                this.navStart(s, new RSEvntArgs((rItem)this.LVR.SelectedItems[0]));
         }
         private void TVR_Enter(object s, System.EventArgs e)
         { OnMsgChnged(this.TVR.SelectedNode); }
@@ -489,7 +489,7 @@ namespace OC.Control
         }
         private void Res_MsgChnged(object s, MsgEvntArgs e)
         {
-            if (this.al != null) this.al(s, e);
+            if (this.msgChnged != null) this.msgChnged(s, e);
         }
         private void TVR_Closed(object s, EventArgs e)
         {
@@ -505,9 +505,9 @@ namespace OC.Control
         }
         private void ResVw(bool vw)
         {
-            if(this.ak!=null)
+            if(this.activChnged!=null)
             {
-                this.ak(this, new ResEvntArgs(vw));
+                this.activChnged(this, new ResEvntArgs(vw));
             }
         }        
         internal void ItemSUD(ocItem o)
@@ -610,9 +610,9 @@ namespace OC.Control
         }
         private void TNs_TRBacked(object s, OCEvntArgs e)
         {
-            if(ah!=null)
+            if(trushBack!=null)
             {
-                this.ah(s, e);
+                this.trushBack(s, e);
             }
             if(e!=null){ this.CNs.TrBack(e);}
             else if(s.GetType()==typeof(Trush)) 
@@ -633,9 +633,9 @@ namespace OC.Control
         }
         private void bw_ProgressChanged(object s, ProgressChangedEventArgs e)
         {
-            if(this.ai!=null)
+            if(this.prgChnge!=null)
             {
-                this.ai(s, e);
+                this.prgChnge(s, e);
             }
             if (e.UserState == null) { return;}
             if(e.UserState.GetType()==typeof(rItem))
@@ -647,9 +647,9 @@ namespace OC.Control
         {
             this.Mode(false);            
             this.TVR_Ref(-1);
-            if(this.aj!=null)
+            if(this.fCmplte!=null)
             {
-                this.aj(s, e);
+                this.fCmplte(s, e);
             }
             this.WNs.WSyncR(this.Tn);
         }
@@ -704,7 +704,7 @@ namespace OC.Control
         internal void Check_Trush(rItem s)
         {
             Console.WriteLine("削除：" + s.ToString());
-            if (this.af != null){this.af(this, new RSEvntArgs(s));}
+            if (this.checkTrush != null){this.checkTrush(this, new RSEvntArgs(s));}
         }
     }
 }

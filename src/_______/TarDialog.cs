@@ -35,16 +35,16 @@ namespace OC
         public string adr { get; set; }
 
         //イベント通知メソッド
-        event EventHandler<TarEvntArg> ca;
+        event EventHandler<TarEvntArg> cmplted;
         public event EventHandler<TarEvntArg> loadCmplted
         {
             add
             {
-                ca += value;
+                cmplted += value;
             }
             remove
             {
-                ca -= value;
+                cmplted -= value;
             }
         }
 
@@ -171,18 +171,18 @@ namespace OC
                 }
                 else
                 {
-                    if (ca != null)
+                    if (cmplted != null)
                     {
-                        ca(this, new TarEvntArg(new OCException(wb.DocumentTitle + "は、対応出来ないファイルです。指定し直してください。", "解析に失敗しました。"), bmType));
+                        cmplted(this, new TarEvntArg(new OCException(wb.DocumentTitle + "は、対応出来ないファイルです。指定し直してください。", "解析に失敗しました。"), bmType));
                     }
                 }
                 return;
             }
             if (!Visible)
             {
-                if (ca != null)
+                if (cmplted != null)
                 {
-                    ca(this, new TarEvntArg(wb.Document, bmType));
+                    cmplted(this, new TarEvntArg(wb.Document, bmType));
                 }
             }
         }
@@ -228,9 +228,9 @@ namespace OC
                 case "":
                     try
                     {
-                        if (ca != null)
+                        if (cmplted != null)
                         {
-                            ca(this, new TarEvntArg(null, bmType));
+                            cmplted(this, new TarEvntArg(null, bmType));
                         }
                         return true;
                     }
@@ -243,9 +243,9 @@ namespace OC
                     try
                     {
                         adr = File.ReadAllText(fl.FullName);
-                        if (ca != null)
+                        if (cmplted != null)
                         {
-                            ca(this, new TarEvntArg(adr, bmType));
+                            cmplted(this, new TarEvntArg(adr, bmType));
                         }
                         return true;
                     }
@@ -258,7 +258,7 @@ namespace OC
             return false;
         }
 
-        private void IEBtn_Click(object sender, EventArgs e)
+        private void PsBtn_Click(object sender, EventArgs e)
         {
             if (bmCbx.SelectedIndex<1)
             {
@@ -427,7 +427,7 @@ namespace OC
             this.PsBtn.TabIndex = 3;
             this.PsBtn.Text = "参照";
             this.PsBtn.UseVisualStyleBackColor = true;
-            this.PsBtn.Click += new EventHandler(this.IEBtn_Click);
+            this.PsBtn.Click += new EventHandler(this.PsBtn_Click);
             // 
             // label1
             // 

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace OC {
     //ゴミ箱ラベル
     class Trush : ocNode , IResTopNode {
-        EventHandler<OCEvntArgs> cb;    //ごみ箱からバックなどの戻されたfav
+        EventHandler<OCEvntArgs> trBacked;    //ごみ箱からバックなどの戻されたfav
         TreeView tv;                    //親であるTreeView
 
         //新しきTrushを作成
@@ -21,7 +21,7 @@ namespace OC {
         }
 
         //指定されていればBackを呼ぶ
-        internal event EventHandler<OCEvntArgs> TRBacked {add {cb += value;} remove {cb -= value;}}
+        internal event EventHandler<OCEvntArgs> TRBacked {add {trBacked += value;} remove {trBacked -= value;}}
 
         //回復処理中//
         internal bool chking { get; set; }
@@ -46,20 +46,20 @@ namespace OC {
         
         //一括回復
         internal void Back() {
-            if (cb != null) cb(this, null);
+            if (trBacked != null) trBacked(this, null);
             Clear();
             RmvTV();
         }
         internal void Back(ocItem o) {
-            if (cb == null) return;
+            if (trBacked == null) return;
             Items.Remove(o);
-            cb(this, new OCEvntArgs(o.TrCpy()));
+            trBacked(this, new OCEvntArgs(o.TrCpy()));
             RmvTV();
         }
         internal void Back(ocNode n) {
-            if (cb == null) return;
+            if (trBacked == null) return;
             Nodes.Remove(n);
-            cb(this, new OCEvntArgs(n));
+            trBacked(this, new OCEvntArgs(n));
             RmvTV();
         }
 

@@ -197,7 +197,7 @@ namespace OC
 
         }
 
-        private static string mTob64(string msg)
+        private static string mEnc(string msg)
         {
             var x = msg.Replace("   場所 ", "→");
             x = x.Replace("→OC.", "→");
@@ -209,7 +209,7 @@ namespace OC
 
         private static void mto(string msg, string subj)
         {
-            System.Diagnostics.Process.Start("mailto:support@evlaren.example?subject=" + mTob64(subj) + "&body=" + mTob64(msg));
+            System.Diagnostics.Process.Start("mailto:support@evlaren.example?subject=" + mEnc(subj) + "&body=" + mEnc(msg));
         }
 
 

@@ -175,7 +175,7 @@ namespace OC.Tests {
                 Assert.Equal("h1.example=a,b,c", Grp(w));
                 U.Call(f, "WNMMenu_Click", f, EventArgs.Empty);
                 Assert.Equal("a=a,a", Grp(w));
-                U.Call(f, "WLnkMenu_Click", f, EventArgs.Empty);
+                U.Call(f, "WAllMenu_Click", f, EventArgs.Empty);
                 Assert.Equal("http://h1.example/kiwi=a,b;h1.example=a,b,c;a=a,a", Grp(w));
                 Assert.Equal(7, w.Items.Count);
                 U.Call(f, "WGoBtn_Click", f, EventArgs.Empty);

@@ -131,14 +131,14 @@ namespace OC {
 
     bool ck;
 
-    EventHandler bj;
-    EventHandler<MsgEvntArgs> bk;
+    EventHandler closed;
+    EventHandler<MsgEvntArgs> msgChnged;
 
     //抽象
     internal abstract string desc { get; }
 
-    internal event EventHandler Closed { add { bj += value; } remove { bj -= value; } }
-    internal event EventHandler<MsgEvntArgs> MsgChnged { add { bk += value; } remove { bk -= value; } }
+    internal event EventHandler Closed { add { closed += value; } remove { closed -= value; } }
+    internal event EventHandler<MsgEvntArgs> MsgChnged { add { msgChnged += value; } remove { msgChnged -= value; } }
 
 
     public rType RType { get { return rt; } }
@@ -211,7 +211,7 @@ namespace OC {
     internal void RmvTV() {
       if (!Empty) { return; }
       tv.Nodes.Remove(this);
-      if (bj != null) { bj(this, new EventArgs()); }
+      if (closed != null) { closed(this, new EventArgs()); }
     }
     internal void Clear() { Items.Clear(); Nodes.Clear(); }
 
@@ -226,6 +226,6 @@ namespace OC {
     }
     internal rtn Exp() { return new rtn(this); }
 
-    internal void OnMsg(string m) { if (bk != null) { bk(this, new MsgEvntArgs(m)); } }
+    internal void OnMsg(string m) { if (msgChnged != null) { msgChnged(this, new MsgEvntArgs(m)); } }
   }
 }

@@ -22,8 +22,8 @@ namespace OC
         private exlst exs;                     //例外セット
         private TarDialog Tdg;
         private SVDialog Sdg;
-        private EventHandler nmhndlr = null;
-        private EventHandler rnmhndlr = null;
+        private EventHandler svhndlr = null;
+        private EventHandler rsvhndlr = null;
         private EventHandler clshndlr = null;
         private bool closing = false;
         private System.ComponentModel.IContainer components;
@@ -357,7 +357,7 @@ namespace OC
         {
             oRs.WStart(oStat.wm_url);
         }
-        private void WLnkMenu_Click(object sender, EventArgs e)
+        private void WAllMenu_Click(object sender, EventArgs e)
         {
             oRs.WStart(oStat.wm_all);
         }
@@ -381,18 +381,18 @@ namespace OC
         /// <param name="tn">作るノード</param>
         private void SVMenuSet(TopNode tn)
         {
-            if(nmhndlr==null)nmhndlr = new EventHandler(this.SVMenu_Click);
-            if (rnmhndlr == null) rnmhndlr = new EventHandler(this.RSVMenu_Click);
+            if(svhndlr==null)svhndlr = new EventHandler(this.SVMenu_Click);
+            if (rsvhndlr == null) rsvhndlr = new EventHandler(this.RSVMenu_Click);
             ToolStripMenuItem t = new ToolStripMenuItem(tn.Text, nLst.Images[tn.ImageKey]);
             t.ToolTipText = tn.Text;
             t.ImageScaling = ToolStripItemImageScaling.None;
             if (tn.BookMark == bType.IE || tn.BookMark == bType.IE_htm || tn.BookMark == bType.MF)
             { t.ToolTipText += "を上書き保存します。"; }
             t.Enabled = false;
-            t.Click += this.nmhndlr;
+            t.Click += this.svhndlr;
             ToolStripMenuItem r = new ToolStripMenuItem("出力:" + tn.Text, Resources.asv);
             r.Enabled = false;
-            r.Click += this.rnmhndlr;
+            r.Click += this.rsvhndlr;
             r.ImageScaling = ToolStripItemImageScaling.None;
             SVBtn.DropDownItems.Insert(SVBtn.DropDownItems.IndexOf(RSVSprtr), t);
             SVBtn.DropDownItems.Insert(SVBtn.DropDownItems.IndexOf(ASVSprtr), r);
@@ -410,13 +410,13 @@ namespace OC
                 ToolStripItem t = SVBtn.DropDownItems[idx];
                 if (t.Text.Equals("出力:" + tn.Text))
                 {
-                    t.Click -= this.rnmhndlr;
+                    t.Click -= this.rsvhndlr;
                     SVBtn.DropDownItems.RemoveAt(idx);
 
                 }
                 else if (t.Text.Equals(tn.Text))
                 {
-                    t.Click -= this.nmhndlr;
+                    t.Click -= this.svhndlr;
                     SVBtn.DropDownItems.RemoveAt(idx);
                 }
             }
@@ -1426,7 +1426,7 @@ namespace OC
             this.WAllMenu.Size = new System.Drawing.Size(148, 22);
             this.WAllMenu.Text = "すべて";
             this.WAllMenu.ToolTipText = "すべての重複をまとめて表示します";
-            this.WAllMenu.Click += new System.EventHandler(this.WLnkMenu_Click);
+            this.WAllMenu.Click += new System.EventHandler(this.WAllMenu_Click);
             // 
             // SVBtn
             // 

@@ -523,7 +523,7 @@ namespace OC.Control {
 
          bool pnull = n == null || string.IsNullOrEmpty(n.Name);
 
-         cpymenu(CpyItm != null);         //pastenable switch.
+         pstmenu(CpyItm != null);         //pastenable switch.
          cutmenu(!tnl);                          //offcut
          delmenu(!tnl);                      //not topnodes.
          rnmenu(!tnl ? true : pnull);
@@ -542,7 +542,7 @@ namespace OC.Control {
 
       #region TVMenus
       private void cutmenu(bool ntn) { ONCutMenu.Visible = ntn; }  //OC.切り取り
-      private void cpymenu(bool pst) { ONPstMenu.Enabled = pst; }  //OC.貼り付け
+      private void pstmenu(bool pst) { ONPstMenu.Enabled = pst; }  //OC.貼り付け
       private void ONCutMenu_Click(object s, EventArgs e) {
          ocNode n = selnodeo(s);
          if (n == null) return;
@@ -703,17 +703,17 @@ namespace OC.Control {
          if (CpyItm == null) OIPstMenu.Enabled = false;
          else OIPstMenu.Enabled = true;
 
-         bool ivad = LV.SelectedItems.Count == 1;           //one and more select menu diff view
-         OIRNSpltr.Visible = ivad;
-         OIRnMenu.Visible = ivad;
-         OIRSVSpltr.Visible = ivad;
-         OIRSVMenu.Visible = ivad;
+         bool oneSel = LV.SelectedItems.Count == 1;           //one and more select menu diff view
+         OIRNSpltr.Visible = oneSel;
+         OIRnMenu.Visible = oneSel;
+         OIRSVSpltr.Visible = oneSel;
+         OIRSVMenu.Visible = oneSel;
 
-         bool ivim = LV.SelectedItems.Count > 0;            //two and more select menu diff view
-         OICpySpltr.Visible = ivim;
-         OICpyMenu.Visible = ivim;
-         OICutMenu.Visible = ivim;
-         OIDelMenu.Visible = ivim;
+         bool anySel = LV.SelectedItems.Count > 0;            //two and more select menu diff view
+         OICpySpltr.Visible = anySel;
+         OICpyMenu.Visible = anySel;
+         OICutMenu.Visible = anySel;
+         OIDelMenu.Visible = anySel;
       }
 
       #region OIMenus
