@@ -360,7 +360,7 @@ namespace OC {
             return !rx.Match(u).Success;
         }
         private void Madd(string m) {
-            //$$$:改行コード関係
+            //改行コード関係
             if (!string.IsNullOrEmpty(msg)) msg += "\r\n";
             msg += m;
         }

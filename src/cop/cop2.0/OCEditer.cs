@@ -15,11 +15,11 @@ namespace OC.Control {
       public event EventHandler<OCEvntArgs> ItemAdd;      //items add event.--> openerBrowser
       public event EventHandler<OCEvntArgs> ItemChanged;  //Select item chage event.-->  Openerform
       public event EventHandler<OCEvntArgs> NavStart;     //Favorite navigate start.--> openerBrowser
-      public event EventHandler<OCEvntArgs> NodeChanged;  //Select node chage event.---> Openerformから呼び出し DD3
+      public event EventHandler<OCEvntArgs> NodeChanged;  //Select node chage event.---> Openerformから呼び出し
       public event EventHandler<OCEvntArgs> NodeOpend;    //node open event.--->core browser
       public event EventHandler<OCEvntArgs> NodeClosed;   //node closed event.--> opener browser,shortCut form
       public event EventHandler<OCEvntArgs> Trushed;      //message preview for inner DD
-      public event EventHandler<MsgEvntArgs> Masseged;    //message --> openerform  DD3
+      public event EventHandler<MsgEvntArgs> Masseged;    //message --> openerform
       public event EventHandler Opend;                    //editer(not node) event. openers().
       public event EventHandler Closed;                   //editer(not node) event. Openerform.
       public event EventHandler DDFiles;                  //item out event(file or foldr dorap on ocitems). (openerBrawserに通知)
@@ -90,7 +90,7 @@ namespace OC.Control {
          }
          if (!Empty) if (Opend != null) Opend(this, null);
 
-      }//readOnly. <<-----------------------------------------------------loading to opener!!! DD3
+      }//readOnly. <<-----------------------------------------------------loading to opener!!!
 
       
       public Collection<tpn> Exp() {                                    //exp. openerform
@@ -132,7 +132,7 @@ namespace OC.Control {
 
       #region menu Methods
 
-      internal void TrBack(OCEvntArgs e) {                            //treshbox.rstore,OC.add back to and node omision.modified 3.
+      internal void TrBack(OCEvntArgs e) {                            //treshbox.rstore,OC.add back to and node omision.
          if (e.ocItem != null) {
             foreach (TopNode tn in TV.Nodes) {
                ocNode n = tn.TrBack(e.ocItem);
@@ -152,7 +152,7 @@ namespace OC.Control {
             }
          }
       }
-      private void SetTMS(ocNode n) {        //restore setment new node.2        
+      private void SetTMS(ocNode n) {        //restore setment new node.
          n.ContextMenuStrip = ONMStrp;                          //call back & sel set
          for (int i = 0; i < n.Nodes.Count; i++) SetTMS((ocNode)n.Nodes[i]);      //next child nodes
       }
@@ -194,7 +194,7 @@ namespace OC.Control {
          }
          if (!bmchk(n)) { TV.Nodes.Remove(n); return; }
 
-         n.rDate = DateTime.Now;                                   //<<--DD3
+         n.rDate = DateTime.Now;
          TV.SelectedNode = n;
 
          if (NodeOpend != null) NodeOpend(this, new OCEvntArgs(n));
