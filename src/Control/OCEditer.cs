@@ -703,13 +703,13 @@ namespace OC.Control {
          if (CpyItm == null) OIPstMenu.Enabled = false;
          else OIPstMenu.Enabled = true;
 
-         bool oneSel = LV.SelectedItems.Count == 1;           //one and more select menu diff view
+         bool oneSel = LV.SelectedItems.Count == 1;           //one select menu diff view
          OIRNSpltr.Visible = oneSel;
          OIRnMenu.Visible = oneSel;
          OIRSVSpltr.Visible = oneSel;
          OIRSVMenu.Visible = oneSel;
 
-         bool anySel = LV.SelectedItems.Count > 0;            //two and more select menu diff view
+         bool anySel = LV.SelectedItems.Count > 0;            //one and more select menu diff view
          OICpySpltr.Visible = anySel;
          OICpyMenu.Visible = anySel;
          OICutMenu.Visible = anySel;
